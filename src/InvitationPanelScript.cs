@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class InvitationPanelScript : MonoBehaviour
+{
+    public static InvitationPanelScript instance;
+    // Use this for initialization
+    void Start ()
+    {
+        instance = this;
+	}
+
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+using GameSparks.Core;
+
+public class PetrolPumpTrigger : MonoBehaviour 
+{
+	public GameObject petrolpumpButton;
+
+    int Counter = 0;
+	// Use this for initialization
+	void Start () 
+    {
+	
+	}
+	
+	void OnTriggerEnter (Collider other) 
+	{
+        Counter++;
+        if (Counter == 4 && !Game.removeAds)
+        {
+            
+            Counter = 0;
+        }
+		// Only the taxi shows the button, and only once until Game.isMoving is cleared.
+		if(other.name.Contains("MyTaxi") && !Game.isMoving)
+        {
+            petrolpumpButton.SetActive(true);
+            Game.isMoving = true;
+          
+        }
+	}
+	void OnTriggerExit(Collider other)
+	{
+		// Hides on any collider leaving, not just the taxi.
+		petrolpumpButton.SetActive(false);
+	}
+
+}
