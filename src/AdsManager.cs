@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Advertisements;
-public class AdsManager : MonoBehaviour
+public class AdsManager : MonoBehaviour, IUnityAdsListener
 {
 	public static AdsManager instance = null;
 
@@ -33,6 +33,7 @@ public class AdsManager : MonoBehaviour
 
 	void Start()
 	{
+		Advertisement.AddListener(this);
 		Advertisement.Initialize(gameID, false);
 		ShowAd("defaultZone");
 	}

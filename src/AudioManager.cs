@@ -18,6 +18,7 @@ public class AudioManager : MonoBehaviour {
 	void Awake()
 	{
 		_AudioManager = this;
+		audioSource = (AudioSource[])FindObjectsOfType(typeof(AudioSource));
 	}
 	void Start () {
 

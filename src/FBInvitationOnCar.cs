@@ -115,7 +115,7 @@ public class FBInvitationOnCar : MonoBehaviour {
 			{
 				// Marks the car rented locally, logs the invite, then pushes the car spec.
 				// FBInviteDetailsManager reads the spec back as RENTED_CAR_SPECIFICATION.
-				MyGarageManager.instance.UpdateCARS_ON_RENT(sendInviteOnThisCar.Car_id,rentStatus:1,rentPerday:sendInviteOnThisCar.Rent_amt);
+				MyGarageManager.instance.UpdateCARS_ON_RENT(sendInviteOnThisCar.Car_id, 1, sendInviteOnThisCar.Rent_amt, 0);
 				SendServerFB_FRIENDS_INVITE_SET(to,UserDetails.instance.User_id,sendInviteOnThisCar.Car_id,sendInviteOnThisCar.Rent_amt);
 				MyGarageManager.instance.UpdateCarOnServer(sendInviteOnThisCar,"RENTED_CAR_SPECIFICATION_SET");
             }

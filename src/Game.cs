@@ -61,6 +61,17 @@ public class Game : MonoBehaviour {
 		Game.Logging("CurrentControlType : "+currentControlType);
 	}
 
+	//Event and leaderboard ids
+	public static string OPEN_STORE="YOUR_OPEN_STORE_EVENT_ID";
+	public static string PURCHASE_CASH_TRUCK="YOUR_PURCHASE_CASH_TRUCK_EVENT_ID";
+	public static string PURCHASE_TREASURE_BOX="YOUR_PURCHASE_TREASURE_BOX_EVENT_ID";
+	public static string PURCHASE_PIGGY_BANK="YOUR_PURCHASE_PIGGY_BANK_EVENT_ID";
+	public static string PURCHASE_CREDIT_CARD="YOUR_PURCHASE_CREDIT_CARD_EVENT_ID";
+	public static string PURCHASE_ONE_UNLIMITED_WALLET="YOUR_PURCHASE_ONE_UNLIMITED_WALLET_EVENT_ID";
+	public static string PURCHASE_INSURANCE="YOUR_PURCHASE_INSURANCE_EVENT_ID";
+	public static string PURCHASE_UPDGRADE_CC="YOUR_PURCHASE_UPGRADE_CC_EVENT_ID";
+	public static string WealthAccumulated_LeaderBoard="YOUR_WEALTH_ACCUMULATED_LEADERBOARD_ID";
+
 	public static int pigiBankAmt=10000;
 	public static int treasureBoxAmt=30000;
 	public static int cashTruckAmt=50000;

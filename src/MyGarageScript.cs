@@ -211,9 +211,19 @@ public class MyGarageScript : GarageManager
         }
     }
 
+    /// <summary>
+    /// Gives a car rented from a friend back: it leaves my garage, has no driver and is
+    /// available for rent again.
+    /// </summary>
     public void ReturnCar()
     {
-
+        CarInfoScript car = carsInGarage[currentIndex];
+        car.SelectedToDrive = false;
+        car.UpdateDriver(string.Empty);
+        MyGarageManager.instance.UpdateCARS_ON_RENT(car.Car_id, 1, car.Rent_amt, 0);
+        MyGarageManager.instance.UpdateCarOnServer(car, "RENTED_CAR_SPECIFICATION_SET");
+        carsInGarage.Remove(car);
+        InitGarage(carsInGarage);
     }
     public void TakeBackCar()
     {

@@ -129,7 +129,7 @@ public class TaxiCarScript : CarScript
     {
         carVisualUpgrade.gameObject.SetActive(false);
         Game.Logging("Model ID " + MyGarageManager.instance.CarSelectedToDrive.Model_id.ToString());
-        carVisualUpgrade = carVisualUpgradeScripts[MyGarageManager.instance.CarSelectedToDrive.Model_id].GetComponent<CarVisualUpgrade>();
+        carVisualUpgrade = carVisualUpgradeScripts[(int)MyGarageManager.instance.CarSelectedToDrive.Model_id].GetComponent<CarVisualUpgrade>();
         carVisualUpgrade.UpdateMyCarVisuals();
         carVisualUpgrade.gameObject.SetActive(true);
     }

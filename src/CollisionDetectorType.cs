@@ -1,0 +1,8 @@
+/// <summary>
+/// The side of the taxi a collision detector watches.
+/// </summary>
+public enum CollisionDetectorType
+{
+    Front,
+    Rear
+}

@@ -1,0 +1,5 @@
+public enum TaxiState
+{
+    FreeToHire,
+    Hired
+}
