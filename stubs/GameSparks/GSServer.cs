@@ -81,9 +81,31 @@ namespace GameSparks.Core
                     {
                         throw new InvalidDataException(DataFile + " does not hold a JSON object");
                     }
+                    LoadPlayers();
                 }
             }
             return data;
+        }
+
+        // "PLAYERS" in the data file: returning players' accounts, by FB_USER_ID or USER_NAME, PASSWORD and DISPLAY_NAME.
+        static void LoadPlayers()
+        {
+            object players;
+            if (!data.TryGetValue("PLAYERS", out players) || !(players is List<object>))
+            {
+                return;
+            }
+            foreach (object item in (List<object>)players)
+            {
+                GSData player = new GSData(item as Dictionary<string, object>);
+                string key = player.GetString("FB_USER_ID") != null ? "fb:" + player.GetString("FB_USER_ID") : "user:" + player.GetString("USER_NAME");
+                if (!accounts.ContainsKey(key))
+                {
+                    Account account = NewAccount(key, player.GetString("DISPLAY_NAME"));
+                    account.Password = player.GetString("PASSWORD");
+                    account.SignedInBefore = true;
+                }
+            }
         }
 
         internal static LogEventResponse LogEvent(string eventKey, Dictionary<string, object> attributes)
@@ -106,7 +128,7 @@ namespace GameSparks.Core
             {
                 Fail(answer, "REQUIRED");
             }
-            else if (accounts.ContainsKey("user:" + userName))
+            else if (Data() != null && accounts.ContainsKey("user:" + userName))
             {
                 Fail(answer, "TAKEN");
             }
@@ -123,6 +145,7 @@ namespace GameSparks.Core
         internal static AuthenticationResponse Authenticate(string userName, string password)
         {
             Dictionary<string, object> answer = Answer("AuthenticationResponse");
+            Data();
             Account account;
             if (!accounts.TryGetValue("user:" + userName, out account) || account.Password != password)
             {
@@ -147,6 +170,7 @@ namespace GameSparks.Core
             }
             else
             {
+                Data();
                 Account account;
                 if (!accounts.TryGetValue("fb:" + token.UserId, out account))
                 {

@@ -86,7 +86,6 @@ namespace SA.Android.Vending.BillingClient
         }
 
         public string Sku { get; set; }
-        public string OrderId { get; set; }
         public string PurchaseToken { get; set; }
         public State PurchaseState { get; set; }
 
@@ -186,13 +185,12 @@ namespace SA.Android.Vending.BillingClient
     {
         public enum SkuType
         {
-            INAPP,
-            SUBS
+            INAPP
         }
 
         // Error codes of Play billing that this stand-in answers with.
-        public const int USER_CANCELED = 1;
-        public const int ITEM_NOT_OWNED = 8;
+        private const int USER_CANCELED = 1;
+        private const int ITEM_NOT_OWNED = 8;
 
         // The sku of every billing flow launched, and every purchase consumed, in order.
         public static readonly List<string> StandInFlows = new List<string>();
@@ -206,7 +204,6 @@ namespace SA.Android.Vending.BillingClient
         private static int purchaseCount;
 
         private AN_iPurchasesUpdatedListener listener;
-        private bool ready;
 
         public static Builder NewBuilder()
         {
@@ -222,10 +219,6 @@ namespace SA.Android.Vending.BillingClient
                 built.listener = listener;
             }
 
-            public void EnablePendingPurchases()
-            {
-            }
-
             public AN_BillingClient Build()
             {
                 latest = built;
@@ -239,7 +232,6 @@ namespace SA.Android.Vending.BillingClient
             purchaseCount++;
             AN_Purchase purchase = new AN_Purchase();
             purchase.Sku = sku;
-            purchase.OrderId = "GPA.stand-in." + purchaseCount;
             purchase.PurchaseToken = "stand-in-token-" + purchaseCount;
             purchase.PurchaseState = AN_Purchase.State.Purchased;
             StandInOwned.Add(purchase);
@@ -250,20 +242,9 @@ namespace SA.Android.Vending.BillingClient
             return purchase;
         }
 
-        public bool IsReady()
-        {
-            return ready;
-        }
-
         public void StartConnection(AN_iBillingClientStateListener stateListener)
         {
-            ready = true;
             stateListener.OnBillingSetupFinished(new SA_Result());
-        }
-
-        public void EndConnection()
-        {
-            ready = false;
         }
 
         public AN_Purchase.PurchasesResult QueryPurchases(SkuType type)
@@ -283,14 +264,13 @@ namespace SA.Android.Vending.BillingClient
         }
 
         // The player leaves the payment sheet without paying.
-        public SA_iResult LaunchBillingFlow(AN_BillingFlowParams flowParams)
+        public void LaunchBillingFlow(AN_BillingFlowParams flowParams)
         {
             StandInFlows.Add(flowParams.SkuDetails.Sku);
             if (listener != null)
             {
                 listener.OnPurchasesUpdated(new SA_Result(new SA_Error(USER_CANCELED, "User canceled")), new List<AN_Purchase>());
             }
-            return new SA_Result();
         }
 
         public void ConsumeAsync(AN_ConsumeParams consumeParams, AN_iConsumeResponseListener responseListener)

@@ -5,19 +5,10 @@ namespace UnityEngine
 {
     public class RectTransform : Transform
     {
-        // The object's own transform when it is a RectTransform, else a RectTransform component added once.
+        // The object's transform; a plain one is replaced once by a RectTransform that keeps its place.
         internal static RectTransform Of(GameObject owner)
         {
-            RectTransform rect = owner.transform as RectTransform;
-            if (rect == null)
-            {
-                rect = owner.GetComponent<RectTransform>();
-            }
-            if (rect == null)
-            {
-                rect = owner.AddComponent<RectTransform>();
-            }
-            return rect;
+            return owner.transform as RectTransform ?? owner.AddComponent<RectTransform>();
         }
     }
 }

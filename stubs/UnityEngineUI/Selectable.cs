@@ -46,25 +46,47 @@ namespace UnityEngine.UI
                     toggleGroup.UnregisterToggle(this);
                 }
                 toggleGroup = value;
-                if (toggleGroup != null)
-                {
-                    toggleGroup.RegisterToggle(this);
-                    if (on && GroupRules())
-                    {
-                        toggleGroup.NotifyToggleOn(this);
-                    }
-                }
+                Join();
             }
+        }
+
+        bool Live()
+        {
+            return enabled && gameObject.activeInHierarchy;
         }
 
         // The group's rules hold while both it and this toggle are live, as in Unity.
         bool GroupRules()
         {
-            return toggleGroup != null && toggleGroup.enabled && toggleGroup.gameObject.activeInHierarchy
-                && enabled && gameObject.activeInHierarchy;
+            return toggleGroup != null && toggleGroup.enabled && toggleGroup.gameObject.activeInHierarchy && Live();
         }
 
-        internal void Set(bool value)
+        void Join()
+        {
+            if (toggleGroup != null && Live())
+            {
+                toggleGroup.RegisterToggle(this);
+                if (on)
+                {
+                    toggleGroup.NotifyToggleOn(this);
+                }
+            }
+        }
+
+        void OnEnable()
+        {
+            Join();
+        }
+
+        void OnDisable()
+        {
+            if (toggleGroup != null)
+            {
+                toggleGroup.UnregisterToggle(this);
+            }
+        }
+
+        void Set(bool value)
         {
             if (on == value)
             {
@@ -124,8 +146,18 @@ namespace UnityEngine.UI
             return toggles.Exists(t => t != null && t.isOn);
         }
 
-        // When the group comes live: one toggle on at most, and one at least unless it may switch off.
         void OnEnable()
+        {
+            EnsureValidState();
+        }
+
+        void Start()
+        {
+            EnsureValidState();
+        }
+
+        // When the group comes live: one toggle on at most, and one at least unless it may switch off.
+        void EnsureValidState()
         {
             toggles.RemoveAll(t => t == null);
             Toggle first = toggles.Find(t => t.isOn);
