@@ -2,6 +2,7 @@
 // fixed time step and reads the user's commands from standard input, one a line.
 using System;
 using System.Globalization;
+using System.IO;
 using System.Reflection;
 using System.Text;
 using GameSparks.Core;
@@ -20,6 +21,10 @@ public static class Program
     public static void Main(string[] args)
     {
         Register();
+        if (Environment.GetEnvironmentVariable("TAXI_SERVER") == null)
+        {
+            GSServer.DataFile = Path.Combine(AppContext.BaseDirectory, "server.json");
+        }
         GSServer.Output = Console.WriteLine;
         Host.LoadScene(0);
         Host.Step();
@@ -118,9 +123,15 @@ public static class Program
         {
             return go.name + " is not interactable";
         }
-        if (method == null)
+        if (method == null && button != null)
         {
             button.onClick.Invoke();
+            return string.Empty;
+        }
+        if (method == null)
+        {
+            Toggle toggle = go.GetComponent<Toggle>();
+            toggle.isOn = !toggle.isOn;
             return string.Empty;
         }
         foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>())

@@ -34,6 +34,15 @@ namespace UnityEngine.Advertisements
         private static bool initialized;
         public static bool isShowing { get; private set; }
 
+        // Forgets the listeners, the shows and the initialisation, as a new run of the player would.
+        public static void StandInReset()
+        {
+            listeners.Clear();
+            StandInShown.Clear();
+            initialized = false;
+            isShowing = false;
+        }
+
         public static void Initialize(string gameId, bool testMode)
         {
             initialized = !string.IsNullOrEmpty(gameId);

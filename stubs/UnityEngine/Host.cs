@@ -153,14 +153,18 @@ namespace UnityEngine
             Step((int)Math.Ceiling(seconds / FixedStep - 1e-4));
         }
 
-        /// <summary>Destroys everything (awake behaviours get OnDestroy, as when the player quits) and puts time, input, prefs and random back to the start.</summary>
+        /// <summary>Destroys everything (awake behaviours get OnDisable and OnDestroy, as when the player quits) and puts time, input, prefs and random back to the start.</summary>
         public static void Reset()
         {
-            // Like quitting the player: every awake behaviour gets OnDestroy, then the world is gone.
+            // Like quitting the player: every awake behaviour gets OnDisable and OnDestroy, then the world is gone.
             foreach (MonoBehaviour mb in behaviours.ToArray())
             {
                 if (mb.awoken && !mb.destroyed)
                 {
+                    if (mb.enabled && mb.gameObject.activeInHierarchy)
+                    {
+                        Call(mb, "OnDisable", null, false);
+                    }
                     Call(mb, "OnDestroy", null, false);
                 }
             }
