@@ -77,6 +77,7 @@ public static class Scene1
         return new GameObject[] { chase.gameObject, top.gameObject, city.gameObject };
     }
 
+    // A trigger box just past the reach of the taxi's 2-unit rays, which would stop at it.
     static CollisionDetector Detector(string name, TaxiCarScript taxi, CollisionDetectorType type, float z)
     {
         CollisionDetector detector = Make.Add<CollisionDetector>(name, taxi.transform);
