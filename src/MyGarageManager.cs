@@ -100,6 +100,7 @@ public class MyGarageManager : MonoBehaviour {
                         carSelectedToDrive.SelectedToDrive = true;
                     }
                 }
+                _CheckRentAvailablity();
 
             }
             else
@@ -179,8 +180,8 @@ public class MyGarageManager : MonoBehaviour {
                 if (car_ids != string.Empty)
                 {
                     CheckCarRentAvailablity(car_ids);
+                    isRentAvailablityChecked = true;
                 }
-                isRentAvailablityChecked = true;
             }
         }
     }

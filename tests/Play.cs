@@ -26,13 +26,10 @@ static class Play
     /// </summary>
     public static void Start(string fbUser = "1001", params string[] friends)
     {
-        Host.Reset();
-        File.Delete(Prefs);
         PlayerPrefs.FilePath = Prefs;
-        typeof(Game).TypeInitializer.Invoke(null, null);
+        File.Delete(Prefs);
         GSServer.DataFile = Path.Combine(AppContext.BaseDirectory, "server.json");
         GSServer.Reset();
-        FB.StandInReset();
         FB.StandInUserId = fbUser;
         FB.StandInFirstName = "Ann";
         FB.StandInFriends = friends.ToList();
@@ -42,6 +39,18 @@ static class Play
         AN_ProxyActivity.StandInOpened.Clear();
         AN_BillingClient.StandInFlows.Clear();
         AN_BillingClient.StandInOwned.Clear();
+        Restart();
+    }
+
+    /// <summary>
+    /// The player quits and starts the game again: the prefs file and the server keep what they
+    /// hold, the game's memory does not.
+    /// </summary>
+    public static void Restart()
+    {
+        Host.Reset();
+        typeof(Game).TypeInitializer.Invoke(null, null);
+        FB.StandInReset();
         Advertisement.StandInReset();
         Program.Register();
         Host.LoadScene(0);
