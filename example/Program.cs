@@ -3,6 +3,8 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Net;
+using System.Net.Http;
 using System.Reflection;
 using System.Text;
 using GameSparks.Core;
@@ -24,6 +26,11 @@ public static class Program
         if (Environment.GetEnvironmentVariable("TAXI_SERVER") == null)
         {
             GSServer.DataFile = Path.Combine(AppContext.BaseDirectory, "server.json");
+        }
+        if (Environment.GetEnvironmentVariable("HTTP_PROXY") == null)
+        {
+            // Downloads (friends' photos) go to a proxy on this machine unless one is named.
+            HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:8080");
         }
         GSServer.Output = Console.WriteLine;
         Host.LoadScene(0);

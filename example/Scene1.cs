@@ -250,14 +250,23 @@ public static class Scene1
         Transform pump = ui.petrolPumpPopupPanel.transform;
         PetrolPumpPopUpScript petrol = pump.gameObject.AddComponent<PetrolPumpPopUpScript>();
         Make.Text("PetrolPumpText", pump, "Fill the tank?");
-        Make.Button("FuelItButton", pump, () => petrol.FuelIt());
+        // Each button's second listener readies the mode-of-payment buttons for what is paid for.
+        Make.Button("FuelItButton", pump, () =>
+        {
+            petrol.FuelIt();
+            ui.ModeofPaymentPanel.GetComponent<ModeofPayment>().PrepairButtons();
+        });
         Make.Button("PetrolPumpCloseButton", pump, () => petrol.CloseDailaouge());
 
         ui.autoRepairPopupPanel = Popup("AutoRepairPopup", ui.transform);
         Transform shop = ui.autoRepairPopupPanel.transform;
         AutoRepairPopupScript repair = shop.gameObject.AddComponent<AutoRepairPopupScript>();
         Make.Text("AutoRepairText", shop, "Repair the taxi?");
-        Make.Button("RepairItButton", shop, () => repair.AutoRepairIt());
+        Make.Button("RepairItButton", shop, () =>
+        {
+            repair.AutoRepairIt();
+            ui.ModeofPaymentPanel.GetComponent<ModeofPayment>().PrepairButtons();
+        });
         Make.Button("UpgradeButton", shop, () => repair.UpgradeButtonClick());
         Make.Button("AutoRepairCloseButton", shop, () => repair.CloseDailaouge());
     }

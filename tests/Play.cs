@@ -3,6 +3,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading.Tasks;
 using Facebook.Unity;
 using GameSparks.Core;
 using SA.Android.App;
@@ -19,6 +24,44 @@ using Xunit;
 static class Play
 {
     static readonly string Prefs = Path.Combine(Path.GetTempPath(), "taxi-tests-" + Environment.ProcessId + ".json");
+
+    /// <summary>Game's static fields as a new run of the program has them.</summary>
+    static readonly Dictionary<FieldInfo, object> GameStart = typeof(Game).GetFields(BindingFlags.Public | BindingFlags.Static)
+        .ToDictionary(f => f, f => f.GetValue(null));
+
+    /// <summary>Every picture request the game made, as the proxy on this machine got it.</summary>
+    public static readonly List<string> PictureRequests = new List<string>();
+
+    /// <summary>
+    /// Downloads go through a proxy on this machine that answers each with a 4x3 PNG header, so
+    /// no call leaves it.
+    /// </summary>
+    static Play()
+    {
+        TcpListener proxy = new TcpListener(IPAddress.Loopback, 0);
+        proxy.Start();
+        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)proxy.LocalEndpoint).Port);
+        byte[] png = { 137, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, 0, 4, 0, 0, 0, 3, 8, 6, 0, 0, 0, 0, 0, 0, 0 };
+        Task.Run(async () =>
+        {
+            while (true)
+            {
+                using (TcpClient client = await proxy.AcceptTcpClientAsync())
+                using (NetworkStream stream = client.GetStream())
+                {
+                    byte[] buffer = new byte[4096];
+                    int read = await stream.ReadAsync(buffer, 0, buffer.Length);
+                    lock (PictureRequests)
+                    {
+                        PictureRequests.Add(System.Text.Encoding.ASCII.GetString(buffer, 0, read).Split(' ')[1]);
+                    }
+                    byte[] head = System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: image/png\r\nContent-Length: " + png.Length + "\r\nConnection: close\r\n\r\n");
+                    await stream.WriteAsync(head, 0, head.Length);
+                    await stream.WriteAsync(png, 0, png.Length);
+                }
+            }
+        });
+    }
 
     /// <summary>
     /// A fresh run of the game: a new world, empty prefs, the example's server data, the given
@@ -49,7 +92,10 @@ static class Play
     public static void Restart()
     {
         Host.Reset();
-        typeof(Game).TypeInitializer.Invoke(null, null);
+        foreach (KeyValuePair<FieldInfo, object> field in GameStart)
+        {
+            field.Key.SetValue(null, field.Value);
+        }
         FB.StandInReset();
         Advertisement.StandInReset();
         Program.Register();
