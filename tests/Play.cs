@@ -33,7 +33,7 @@ static class Play
     public static readonly List<string> PictureRequests = new List<string>();
 
     /// <summary>
-    /// Downloads go through a proxy on this machine that answers each with a 4x3 PNG header, so
+    /// Downloads go through a proxy on this machine that answers each with a 64x64 PNG header, so
     /// no call leaves it.
     /// </summary>
     static Play()
@@ -41,7 +41,7 @@ static class Play
         TcpListener proxy = new TcpListener(IPAddress.Loopback, 0);
         proxy.Start();
         HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)proxy.LocalEndpoint).Port);
-        byte[] png = { 137, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, 0, 4, 0, 0, 0, 3, 8, 6, 0, 0, 0, 0, 0, 0, 0 };
+        byte[] png = { 137, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, 0, 64, 0, 0, 0, 64, 8, 6, 0, 0, 0, 0, 0, 0, 0 };
         Task.Run(async () =>
         {
             while (true)

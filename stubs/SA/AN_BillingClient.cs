@@ -242,9 +242,21 @@ namespace SA.Android.Vending.BillingClient
             return purchase;
         }
 
+        // The service answers on the main thread a frame later, as Play billing does, not during the call.
         public void StartConnection(AN_iBillingClientStateListener stateListener)
         {
-            stateListener.OnBillingSetupFinished(new SA_Result());
+            new UnityEngine.GameObject("AN_BillingConnection").AddComponent<AN_Answer>().Run = () => stateListener.OnBillingSetupFinished(new SA_Result());
+        }
+
+        class AN_Answer : UnityEngine.MonoBehaviour
+        {
+            public System.Action Run;
+
+            void Update()
+            {
+                Destroy(gameObject);
+                Run();
+            }
         }
 
         public AN_Purchase.PurchasesResult QueryPurchases(SkuType type)
