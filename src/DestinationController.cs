@@ -25,17 +25,15 @@ public class DestinationController : MonoBehaviour
 
         if (!exceptthis)
         {
-            // The int Random.Range excludes its upper bound, so the last destination is never
-            // picked.
-            return destination[UnityEngine.Random.Range(0, destination.Length - 1)].transform;
+            return destination[UnityEngine.Random.Range(0, destination.Length)].transform;
         }
-        Transform temp_destination = destination[UnityEngine.Random.Range(0, destination.Length - 1)].transform;
+        Transform temp_destination = destination[UnityEngine.Random.Range(0, destination.Length)].transform;
         
         // Keeps drawing until a point is at least 20 units away. If every point is closer than
         // that, this loops forever.
         while (Vector3.Distance(temp_destination.position, exceptthis.position) < MIN_DISTANCE)
         {
-            temp_destination = destination[UnityEngine.Random.Range(0, destination.Length - 1)].transform;
+            temp_destination = destination[UnityEngine.Random.Range(0, destination.Length)].transform;
         }
         Game.Logging(temp_destination.gameObject.name);
         return temp_destination;

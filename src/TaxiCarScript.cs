@@ -491,7 +491,7 @@ public class TaxiCarScript : CarScript
     }
     private void EnableCompleteDamageParticleEffect()
     {
-        hitCompleteEffect.gameObject.SetActive(false);
+        hitCompleteEffect.gameObject.SetActive(true);
     }
 
     private void DisableHitDamageParticleEffect()

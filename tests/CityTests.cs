@@ -317,6 +317,7 @@ public class CityTests
         Play.Do("press AcceleratePedal");
         Until("TowVanPopup");
         Assert.Equal(0f, Taxi.carHealth);
+        Assert.True(Play.Shows("HitCompleteEffect"));
         Assert.Equal("Tow Charge : " + Game.TowingAmount, Play.Text("TowChargeText"));
         float z = Z;
         Play.Do("wait 1");
@@ -326,6 +327,20 @@ public class CityTests
         Assert.Equal(balance - Game.TowingAmount, Play.Balance);
         Assert.Equal(new Vector3(271.7479f, 0f, 29f), Taxi.transform.position);
         Assert.True(Play.Shows("AutoRepairPopup"));
+    }
+
+    [Fact]
+    public void Pickup_EveryDestinationCanBeDrawn()
+    {
+        City();
+        DestinationController places = Play.Get<DestinationController>("Destinations");
+        Transform passenger = Host.FindAny("Passenger1").transform;
+        HashSet<string> drawn = new HashSet<string>();
+        for (int i = 0; i < 200; i++)
+        {
+            drawn.Add(places.GetDestination(passenger).name);
+        }
+        Assert.Equal(places.destination.Length, drawn.Count);
     }
 
     [Fact]
