@@ -409,7 +409,7 @@ public class ShopAndServicesTests
     public void Job27_PostMyEarningsToFacebook()
     {
         Play.SignedIn();
-        Play.Do("click ShowroomButton", "click BuyCarButton", "click LoginManager CallLogInWithPublishPermissions");
+        Play.Do("click ShowroomButton", "click BuyCarButton", "click PlayButton", "wait 0.1", "click PauseButton", "click ShareEarningsButton");
         Assert.Contains("publish_actions", AccessToken.CurrentAccessToken.Permissions);
         string post = Assert.Single(FB.StandInPosts);
         Assert.EndsWith("| I earned $" + Play.Balance, post);
