@@ -294,6 +294,8 @@ public class ShopAndServicesTests
         Assert.False(Play.Get<Toggle>("MusicToggle").isOn);
         Play.Do("click MusicToggle");
         Assert.Equal(1f, Play.Get<AudioSource>("Music").volume);
+        Play.Do("click SoundToggle");
+        Assert.Equal(0f, Play.Get<AudioSource>("Music").volume);
     }
 
     [Fact]
