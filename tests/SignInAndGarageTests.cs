@@ -8,11 +8,6 @@ using Xunit;
 
 public class SignInAndGarageTests
 {
-    static void Start(string fbUser = "1001", params string[] friends)
-    {
-        Play.Start(fbUser, friends);
-    }
-
     static void SignedIn(params string[] friends)
     {
         Play.Start("1001", friends);
@@ -60,14 +55,14 @@ public class SignInAndGarageTests
     [Fact]
     public void FacebookSignInSetsUpANewPlayerAndNothingLoadsWithoutAUser()
     {
-        Start("3003");
+        Play.Start("3003");
         Host.Wait(4);
         Dictionary<string, object> sent = Play.Sent("USER_DETAILS");
         Assert.Equal("3003", sent["FB_USER_ID"]);
         Assert.Equal("true", sent["LOGIN_FIRST_TIME"]);
         Assert.DoesNotContain("USER_DETAILS_GET", Play.Events());
 
-        Start(null);
+        Play.Start(null);
         Host.Wait(4);
         Assert.DoesNotContain(GSServer.Requests, r => r.Kind == "FacebookConnect" || r.Kind == "LogEvent");
         Assert.True(Play.Shows("LoadingScreen"));
@@ -175,7 +170,7 @@ public class SignInAndGarageTests
     [Fact]
     public void PlayWithoutACarKeepsTheStoryLineAndContinueStillPlays()
     {
-        Start("3003");
+        Play.Start("3003");
         Host.Wait(4);
         Play.Do("click PlayButton");
         Assert.Equal(0, Host.CurrentScene);
@@ -187,7 +182,7 @@ public class SignInAndGarageTests
     [Fact]
     public void Job07_StoryLineAndInvitationGarage()
     {
-        Start();
+        Play.Start();
         Details("\"BALANCE\":5000");
         Host.Wait(4);
         Assert.True(Play.Shows("StoryLinePanel"));
@@ -218,7 +213,7 @@ public class SignInAndGarageTests
     [Fact]
     public void StoryLineWithoutInvitesShowsTheMandatoryPanel()
     {
-        Start();
+        Play.Start();
         Details("\"BALANCE\":5000,\"SHOW_INVITES_MANDATORY\":1");
         GSServer.SetData("FB_FRIENDS_INVITE_GET", "{\"findInvitationsforMe\":[]}");
         Host.Wait(4);
@@ -341,13 +336,13 @@ public class SignInAndGarageTests
     public void DailyRentWaitsUntilTheBalanceCoversRentAndAFullTank()
     {
         // Rent 80 plus a 50-unit tank at 2 a unit: 180.
-        Start();
+        Play.Start();
         Details("\"BALANCE\":179");
         Host.Wait(4);
         Assert.Equal(179, Play.Balance);
         Assert.DoesNotContain("USER_BALANCE_SET", Play.Events());
 
-        Start();
+        Play.Start();
         Details("\"BALANCE\":180");
         Host.Wait(4);
         Assert.Equal(100, Play.Balance);

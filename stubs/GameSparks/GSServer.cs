@@ -87,6 +87,13 @@ namespace GameSparks.Core
             return data;
         }
 
+        // The accounts, with the data file's returning players among them once it is read.
+        static Dictionary<string, Account> Accounts()
+        {
+            Data();
+            return accounts;
+        }
+
         // "PLAYERS" in the data file: returning players' accounts, by FB_USER_ID or USER_NAME, PASSWORD and DISPLAY_NAME.
         static void LoadPlayers()
         {
@@ -128,7 +135,7 @@ namespace GameSparks.Core
             {
                 Fail(answer, "REQUIRED");
             }
-            else if (Data() != null && accounts.ContainsKey("user:" + userName))
+            else if (Accounts().ContainsKey("user:" + userName))
             {
                 Fail(answer, "TAKEN");
             }
@@ -145,9 +152,8 @@ namespace GameSparks.Core
         internal static AuthenticationResponse Authenticate(string userName, string password)
         {
             Dictionary<string, object> answer = Answer("AuthenticationResponse");
-            Data();
             Account account;
-            if (!accounts.TryGetValue("user:" + userName, out account) || account.Password != password)
+            if (!Accounts().TryGetValue("user:" + userName, out account) || account.Password != password)
             {
                 Fail(answer, "UNRECOGNISED");
             }
@@ -170,9 +176,8 @@ namespace GameSparks.Core
             }
             else
             {
-                Data();
                 Account account;
-                if (!accounts.TryGetValue("fb:" + token.UserId, out account))
+                if (!Accounts().TryGetValue("fb:" + token.UserId, out account))
                 {
                     account = NewAccount("fb:" + token.UserId, FB.StandInFirstName);
                 }
