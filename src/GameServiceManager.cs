@@ -54,8 +54,7 @@ public class GameServiceManager : MonoBehaviour
         if (AN_GoogleApiAvailability.IsGooglePlayServicesAvailable() == AN_ConnectionResult.SUCCESS)
         {
             Game.Logging("Response success...");
-            // This is the only place the account field is set, so isSignedIn reflects the account
-            // cached at startup.
+            // The account cached at startup; the sign-in callbacks keep the account they sign in.
             account =  AN_GoogleSignIn.GetLastSignedInAccount();
           if (account == null)
             {
@@ -86,7 +85,7 @@ public class GameServiceManager : MonoBehaviour
     }
 
     /// <summary>
-    /// True only when a cached account was found in Start; sign-in callbacks do not change this.
+    /// True when an account was cached at Start or a sign-in in this session succeeded.
     /// </summary>
     public bool isSignedIn()
     {
@@ -144,6 +143,7 @@ public class GameServiceManager : MonoBehaviour
             {
                 Game.Logging("Signin Succeed");
                 AN_Logger.Log("SignIn Succeeded");
+                account = signInResult.Account;
 
 
             }
@@ -179,6 +179,7 @@ public class GameServiceManager : MonoBehaviour
             {
                 Game.Logging("Signin Succeed");
                 AN_Logger.Log("SignIn Succeeded");
+                account = signInResult.Account;
 
 
             }

@@ -22,6 +22,7 @@ public class LoginScreenManager : MonoBehaviour
         if (displayname.text == string.Empty)
         {
             messagebox.text = "Please Enter Display Name";
+            return;
         }
         Game.Logging("SignUp Clicked");
         this.loadingScreen.SetActive(true);

@@ -176,6 +176,7 @@ public class MyGarageScript : GarageManager
         }
         UserDetails.instance.UpdateBalanceOnServer(UserDetails.instance.Balance);
         MyGarageManager.instance.UpdateCARS_ON_RENT(carsInGarage[currentIndex].Car_id, 0, 0, 2);
+        carsInGarage[currentIndex].IsRentAvailable = false;
         collectMoneyButton.interactable = false;
     }
 
@@ -213,16 +214,24 @@ public class MyGarageScript : GarageManager
 
     /// <summary>
     /// Gives a car rented from a friend back: it leaves my garage, has no driver and is
-    /// available for rent again.
+    /// available for rent again. If I was driving it, the first car left becomes the one to drive.
     /// </summary>
     public void ReturnCar()
     {
         CarInfoScript car = carsInGarage[currentIndex];
+        carsInGarage.Remove(car);
+        if (car.SelectedToDrive)
+        {
+            MyGarageManager.instance.UpdateSelectCarToDrive(carsInGarage[0]);
+        }
+        if (MyGarageManager.instance.carOnRentInfo == car)
+        {
+            MyGarageManager.instance.carOnRentInfo = null;
+        }
         car.SelectedToDrive = false;
         car.UpdateDriver(string.Empty);
         MyGarageManager.instance.UpdateCARS_ON_RENT(car.Car_id, 1, car.Rent_amt, 0);
         MyGarageManager.instance.UpdateCarOnServer(car, "RENTED_CAR_SPECIFICATION_SET");
-        carsInGarage.Remove(car);
         InitGarage(carsInGarage);
     }
     public void TakeBackCar()

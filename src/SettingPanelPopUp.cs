@@ -53,6 +53,7 @@ public class SettingPanelPopUp : MonoBehaviour
     public void ScreenTouchClicked()
     {
         Game.Logging("Set1");
+        CancelInvoke();
         Game.currentControlType = ControlType.TouchBase;   
         // Outside the game scene there is no controller, so only the setting is saved.
         if(GameUIController.instance != null) GameUIController.instance.steeringWeel.SetActive(true);
@@ -62,6 +63,7 @@ public class SettingPanelPopUp : MonoBehaviour
     public void AccelerationTouchClicked()
     {
         
+        CancelInvoke();
         Game.currentControlType = ControlType.Accelerometer;
         if(GameUIController.instance != null) GameUIController.instance.steeringWeel.SetActive(false);
         Game.SaveControlSetting();

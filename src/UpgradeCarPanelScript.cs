@@ -134,20 +134,20 @@ public class UpgradeCarPanelScript : MonoBehaviour
     }
 
     /// <summary>
-    /// The price is deducted before the upgrade-count check. When the balance is short, the
-    /// not-enough-money panel opens and nothing changes.
+    /// A stat at its cap takes no money. When the balance is short, the not-enough-money panel
+    /// opens and nothing changes.
     /// </summary>
     public void BuyHandling()
     {
         int selectedCar = upgradeGarageShowcaseScript.CurrentIndex;
         int upgradeTimes = MyGarageManager.instance.CarsInGarage[selectedCar].Handlings.Handling_upgraded_counter;
-        if (MyGarageManager.instance.CarsInGarage[selectedCar].Handlings.Handling_price <= UserDetails.instance.Balance)
+        if (upgradeTimes < cei.Times_handling_can_upgrade && MyGarageManager.instance.CarsInGarage[selectedCar].Handlings.Handling_price <= UserDetails.instance.Balance)
         {
             UserDetails.instance.Balance -= MyGarageManager.instance.CarsInGarage[selectedCar].Handlings.Handling_price;
             GameServiceManager.instance.SubmitScoreByLeaderBoardID("YOUR_BALANCE_LEADERBOARD_ID", UserDetails.instance.Balance);
             UserDetails.instance.UpdateBalanceOnServer(UserDetails.instance.Balance);
         }
-        else
+        else if (upgradeTimes < cei.Times_handling_can_upgrade)
         {
             nemScript.gameObject.SetActive(true);
             nemScript.SetStack();
@@ -179,13 +179,13 @@ public class UpgradeCarPanelScript : MonoBehaviour
     {
         int selectedCar = upgradeGarageShowcaseScript.CurrentIndex;
         int upgradeTimes = MyGarageManager.instance.CarsInGarage[selectedCar].Strengths.Strength_upgraded_counter;
-        if (MyGarageManager.instance.CarsInGarage[selectedCar].Strengths.Strength_price <= UserDetails.instance.Balance)
+        if (upgradeTimes < cei.Times_strength_can_upgrade && MyGarageManager.instance.CarsInGarage[selectedCar].Strengths.Strength_price <= UserDetails.instance.Balance)
         {
             UserDetails.instance.Balance -= MyGarageManager.instance.CarsInGarage[selectedCar].Strengths.Strength_price;
             GameServiceManager.instance.SubmitScoreByLeaderBoardID("YOUR_BALANCE_LEADERBOARD_ID", UserDetails.instance.Balance);
             UserDetails.instance.UpdateBalanceOnServer(UserDetails.instance.Balance);
         }
-        else
+        else if (upgradeTimes < cei.Times_strength_can_upgrade)
         {
             nemScript.gameObject.SetActive(true);
             nemScript.SetStack();
@@ -213,13 +213,13 @@ public class UpgradeCarPanelScript : MonoBehaviour
     {
         int selectedCar = upgradeGarageShowcaseScript.CurrentIndex;
         int upgradeTimes = MyGarageManager.instance.CarsInGarage[selectedCar].Accelerations.Acceleration_upgraded_counter;
-        if (MyGarageManager.instance.CarsInGarage[selectedCar].Accelerations.Acceleration_price <= UserDetails.instance.Balance)
+        if (upgradeTimes < cei.Times_acceleration_can_upgrade && MyGarageManager.instance.CarsInGarage[selectedCar].Accelerations.Acceleration_price <= UserDetails.instance.Balance)
         {
             UserDetails.instance.Balance -= MyGarageManager.instance.CarsInGarage[selectedCar].Accelerations.Acceleration_price;
             GameServiceManager.instance.SubmitScoreByLeaderBoardID("YOUR_BALANCE_LEADERBOARD_ID", UserDetails.instance.Balance);
             UserDetails.instance.UpdateBalanceOnServer(UserDetails.instance.Balance);
         }
-        else
+        else if (upgradeTimes < cei.Times_acceleration_can_upgrade)
         {
             nemScript.gameObject.SetActive(true);
             nemScript.SetStack();
@@ -246,13 +246,13 @@ public class UpgradeCarPanelScript : MonoBehaviour
     {
         int selectedCar = upgradeGarageShowcaseScript.CurrentIndex;
         int upgradeTimes = MyGarageManager.instance.CarsInGarage[selectedCar].FuelTanks.Fueltank_upgraded_counter;
-        if (MyGarageManager.instance.CarsInGarage[selectedCar].FuelTanks.FuelTank_price <= UserDetails.instance.Balance)
+        if (upgradeTimes < cei.Times_fueltank_can_upgrade && MyGarageManager.instance.CarsInGarage[selectedCar].FuelTanks.FuelTank_price <= UserDetails.instance.Balance)
         {
             UserDetails.instance.Balance -= MyGarageManager.instance.CarsInGarage[selectedCar].FuelTanks.FuelTank_price;
             GameServiceManager.instance.SubmitScoreByLeaderBoardID("YOUR_BALANCE_LEADERBOARD_ID", UserDetails.instance.Balance);
             UserDetails.instance.UpdateBalanceOnServer(UserDetails.instance.Balance);
         }
-        else
+        else if (upgradeTimes < cei.Times_fueltank_can_upgrade)
         {
             nemScript.gameObject.SetActive(true);
             nemScript.SetStack();

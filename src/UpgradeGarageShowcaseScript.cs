@@ -35,6 +35,7 @@ public class UpgradeGarageShowcaseScript : GarageManager
         upgradeCarPanelScript.gameObject.SetActive(true);
         upgradeWheelPanelScript.gameObject.SetActive(false);
         upgradeDecalPanelScript.gameObject.SetActive(false);
+        upgradeColorPanelScript.gameObject.SetActive(false);
     }
 
     public override void InitGarage(List<CarInfoScript> carDetails)

@@ -87,6 +87,7 @@ public class ShopAndServicesTests
         Assert.Equal(160f, Play.Get<Slider>("UpgradeStrengthMeter").value);
         int sends = Play.Events().Count(e => e == "MY_GARAGE");
         Play.Do("click BuyStrengthButton");
+        Assert.Equal(before - 250 - 375 - 562, Play.Balance);
         Assert.Equal("160", Play.Text("UpgradeStrengthCurrent"));
         Assert.Equal(Color.red, Play.Get<Text>("UpgradeStrengthNext").color);
         Assert.Equal(sends, Play.Events().Count(e => e == "MY_GARAGE"));
@@ -199,6 +200,9 @@ public class ShopAndServicesTests
         Assert.Equal("250", Play.Text("UpgradeStrengthCost"));
         Assert.True(Play.Shows("CarImage0"));
         Assert.False(Play.Get<Button>("UpgradeShowcasePreviousButton").interactable);
+        Play.Do("click ColorTabButton", "click UpgradeCloseButton", "click UpgradeButton");
+        Assert.True(Play.Shows("UpgradeCarPanel"));
+        Assert.False(Play.Shows("UpgradeColorPanel"));
     }
 
     [Fact]
@@ -313,32 +317,27 @@ public class ShopAndServicesTests
         Play.Do("click PlayButton", "wait 1");
         Assert.Equal(1, Host.CurrentScene);
         Assert.False(Play.Shows("SteeringWheel"));
+        // A control picked while paused holds once play goes on.
+        Play.Do("click PauseButton", "click SettingsButton", "click TouchControlToggle", "click SettingCloseButton", "wait 0.5");
+        Assert.True(Play.Shows("SteeringWheel"));
+        Assert.Equal((int)ControlType.TouchBase, PlayerPrefs.GetInt("currentControlType"));
     }
 
     [Fact]
     public void Job22_GooglePlaySignsInThenOpensScreensAndTakesScores()
     {
         Play.Start();
-        Play.Do("click AchievementsButton");
-        Assert.Empty(AN_ProxyActivity.StandInOpened);
-        Assert.Equal("player", AN_GoogleSignIn.StandInAccount);
-        Play.Restart();
         Play.Do("wait 4", "click AchievementsButton", "click LeaderboardButton");
+        Assert.Equal("player", AN_GoogleSignIn.StandInAccount);
         Assert.Equal(new[] { "achievements", "leaderboards" }, AN_ProxyActivity.StandInOpened);
         Play.Do("click ShowroomButton", "click BuyCarButton");
         Assert.Contains(("LEADERBOARD_ID", (long)Play.Balance, string.Empty), AN_Games.StandInScores);
     }
 
     [Fact]
-    public void AchievementTiersUnlockOnlyWhileSignedInEachOncePerInstall()
+    public void AchievementTiersUnlockEachOncePerInstall()
     {
         Play.Start();
-        Game.TotalDistanceTravel = 150;
-        Game.PickAndDrops = 1000;
-        Game.OnTimeDrop = 9;
-        Host.Wait(1);
-        Assert.Empty(AN_Games.StandInUnlocked);
-        Play.Restart();
         Game.TotalDistanceTravel = 150;
         Game.PickAndDrops = 1000;
         Game.OnTimeDrop = 9;

@@ -88,6 +88,7 @@ public class SignInAndGarageTests
         Play.Do("click MessagePanelCloseButton", "type EmailInput cy@example.com", "type PasswordInput pw", "type DisplayNameInput",
             "click SignUpButton");
         Assert.Equal("Please Enter Display Name", Play.Text("SignInMessageText"));
+        Assert.Single(GSServer.Requests, r => r.Kind == "Registration");
     }
 
     [Fact]
@@ -314,6 +315,7 @@ public class SignInAndGarageTests
         Assert.Equal(balance + 150, Play.Balance);
         Assert.Equal((long)Play.Balance, Play.Sent("USER_BALANCE_SET")["BALANCE"]);
         Assert.Equal(2L, SentFor("CARS_ON_RENT", "10012")["REQUEST_ID"]);
+        Play.Do("click MyGarageNextButton", "click MyGaragePreviousButton");
         Assert.False(Play.Get<UnityEngine.UI.Button>("CollectMoneyButton").interactable);
     }
 
@@ -352,7 +354,10 @@ public class SignInAndGarageTests
     public void Job13_ReturnARentedCar()
     {
         SignedIn();
-        Play.Do("click MyGarageButton", "click MyGarageNextButton", "click MyGarageNextButton", "click ReturnCarButton");
+        Play.Do("click MyGarageButton", "click MyGarageNextButton", "click MyGarageNextButton", "click MyGarageTakeKeysButton",
+            "click ReturnCarButton");
+        Assert.Equal("10011", UserDetails.instance.Car_id_select_to_drive);
+        Assert.Null(MyGarageManager.instance.carOnRentInfo);
         Assert.DoesNotContain(MyGarageManager.instance.CarsInGarage, c => c.Car_id == "20021");
         Dictionary<string, object> free = SentFor("CARS_ON_RENT", "20021");
         Assert.Equal((1L, "80"), (free["AVAILABLE"], free["RENT"]));
