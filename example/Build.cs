@@ -75,9 +75,38 @@ static class Build
         return c;
     }
 
-    /// <summary>An empty placeholder for missing art.</summary>
-    public static Sprite Sprite()
+    /// <summary>An empty placeholder for missing art, named after what it stands for.</summary>
+    public static Sprite Sprite(string name)
     {
-        return UnityEngine.Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f));
+        Sprite sprite = UnityEngine.Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f));
+        sprite.name = name;
+        return sprite;
+    }
+
+    /// <summary>Blank paint textures named after their ColorID.</summary>
+    public static Texture[] Paints()
+    {
+        return Textures(Enum.GetNames(typeof(ColorID)));
+    }
+
+    /// <summary>Blank decal textures named DecalType1..DecalType6.</summary>
+    public static Texture[] Decals()
+    {
+        string[] names = new string[(int)DecalID.Type6];
+        for (int d = 0; d < names.Length; d++)
+        {
+            names[d] = "Decal" + (DecalID)(d + 1);
+        }
+        return Textures(names);
+    }
+
+    static Texture[] Textures(string[] names)
+    {
+        Texture[] textures = new Texture[names.Length];
+        for (int i = 0; i < names.Length; i++)
+        {
+            textures[i] = new Texture2D(1, 1) { name = names[i] };
+        }
+        return textures;
     }
 }

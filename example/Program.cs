@@ -32,7 +32,7 @@ public static class Program
             // Downloads (friends' photos) go to a proxy on this machine unless one is named.
             HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:8080");
         }
-        GSServer.Output = Console.WriteLine;
+        Host.Output = Console.WriteLine;
         Host.LoadScene(0);
         Host.Step();
         string line;
@@ -191,7 +191,7 @@ public static class Program
         }
     }
 
-    /// <summary>Every showing object's UI values, a line each.</summary>
+    /// <summary>Every showing object's UI values and what it draws, a line each.</summary>
     public static string Screen()
     {
         StringBuilder screen = new StringBuilder();
@@ -206,9 +206,20 @@ public static class Program
             Slider slider = go.GetComponent<Slider>();
             Button button = go.GetComponent<Button>();
             InputField input = go.GetComponent<InputField>();
+            Image image = go.GetComponent<Image>();
+            Renderer renderer = go.GetComponent<Renderer>();
             if (text != null)
             {
-                screen.AppendLine(go.name + ": \"" + text.text + "\"");
+                screen.AppendLine(go.name + ": \"" + text.text + "\"" + (text.color.Equals(Color.white) ? string.Empty : " colour " + text.color));
+            }
+            if (image != null)
+            {
+                screen.AppendLine(go.name + ": image" + (image.sprite == null ? string.Empty : " \"" + image.sprite.name + "\""));
+            }
+            if (renderer != null && renderer.enabled)
+            {
+                Texture texture = renderer.material.mainTexture;
+                screen.AppendLine(go.name + ": renderer" + (texture == null ? string.Empty : " \"" + texture.name + "\""));
             }
             if (toggle != null)
             {

@@ -81,7 +81,7 @@ public static class Scene0
     {
         LoadingScript l = B.Add<LoadingScript>("LoadingScreen", canvas);
         l.carIcon = B.Image("LoadingCarIcon", l.transform);
-        l.carIcon.sprite = B.Sprite();
+        l.carIcon.sprite = B.Sprite("CarIcon");
         l.startPosition = l.carIcon.rectTransform.localPosition;
         l.msg = B.Text("LoadingMessageText", l.transform, "Loading...");
         return l.gameObject;
@@ -120,8 +120,8 @@ public static class Scene0
             m.images[i] = c;
             c.carModelID = (ModelID)i;
             c.carMaterial = B.Add<MeshRenderer>(name + "Body", c.transform);
-            c.carTextures = Textures(Enum.GetValues(typeof(ColorID)).Length);
-            c.decalTextures = Textures((int)DecalID.Type6);
+            c.carTextures = B.Paints();
+            c.decalTextures = B.Decals();
             c.decalParent = B.Obj(name + "Decals", c.transform, false);
             c.decalsMaterial = new MeshRenderer[]
             {
@@ -136,22 +136,12 @@ public static class Scene0
         return m;
     }
 
-    static Texture[] Textures(int count)
-    {
-        Texture[] textures = new Texture[count];
-        for (int i = 0; i < count; i++)
-        {
-            textures[i] = new Texture2D(1, 1);
-        }
-        return textures;
-    }
-
     static GameObject[] Tyres(Transform car, string name)
     {
         GameObject[] tyres = new GameObject[Enum.GetValues(typeof(TyreID)).Length];
         for (int i = 0; i < tyres.Length; i++)
         {
-            tyres[i] = B.Obj(name + (i + 1), car, i == 0);
+            tyres[i] = B.Add<MeshRenderer>(name + (i + 1), car, i == 0).gameObject;
         }
         return tyres;
     }
@@ -190,7 +180,7 @@ public static class Scene0
     {
         StoryLineScreenScript s = story.AddComponent<StoryLineScreenScript>();
         Transform t = story.transform;
-        s.storySprite = new Sprite[] { B.Sprite(), B.Sprite(), B.Sprite() };
+        s.storySprite = new Sprite[] { B.Sprite("Story1"), B.Sprite("Story2"), B.Sprite("Story3") };
         s.imageSprite = B.Image("StoryImage", t);
         s.imageSprite.sprite = s.storySprite[0];
         s.storyLineButton = new GameObject[]

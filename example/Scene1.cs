@@ -94,35 +94,19 @@ public static class Scene1
     {
         CarVisualUpgrade model = Make.Add<CarVisualUpgrade>(name, parent, active);
         model.carMaterial = Make.Add<MeshRenderer>(name + "Body", model.transform);
-        model.carTextures = Textures(Enum.GetNames(typeof(ColorID)));
+        model.carTextures = Make.Paints();
         model.decalParent = Make.Obj(name + "Decals", model.transform, false);
         model.decalsMaterial = new MeshRenderer[]
         {
             Make.Add<MeshRenderer>(name + "DecalLeft", model.decalParent.transform),
             Make.Add<MeshRenderer>(name + "DecalRight", model.decalParent.transform)
         };
-        string[] decals = new string[(int)DecalID.Type6];
-        for (int d = 0; d < decals.Length; d++)
-        {
-            decals[d] = "Decal" + (DecalID)(d + 1);
-        }
-        model.decalTextures = Textures(decals);
+        model.decalTextures = Make.Decals();
         model.tyresFrontLeft = Tyres(name + "TyreFrontLeft", model.transform);
         model.tyresFrontRight = Tyres(name + "TyreFrontRight", model.transform);
         model.tyresBackLeft = Tyres(name + "TyreBackLeft", model.transform);
         model.tyresBackRight = Tyres(name + "TyreBackRight", model.transform);
         return model;
-    }
-
-    // Blank textures named after the colour or decal they stand for.
-    static Texture[] Textures(string[] names)
-    {
-        Texture[] textures = new Texture[names.Length];
-        for (int i = 0; i < names.Length; i++)
-        {
-            textures[i] = new Texture2D(1, 1) { name = names[i] };
-        }
-        return textures;
     }
 
     static GameObject[] Tyres(string name, Transform parent)
@@ -131,7 +115,7 @@ public static class Scene1
         GameObject[] tyres = new GameObject[types.Length];
         for (int t = 0; t < tyres.Length; t++)
         {
-            tyres[t] = Make.Obj(name + types[t], parent, t == 0);
+            tyres[t] = Make.Add<MeshRenderer>(name + types[t], parent, t == 0).gameObject;
         }
         return tyres;
     }

@@ -175,6 +175,7 @@ namespace Facebook.Unity
                     { "permissions", string.Join(",", granted) }
                 };
             }
+            UnityEngine.Host.Print("facebook", "login " + Json.Serialize(answer));
             if (callback != null)
             {
                 callback(new Result(answer));
@@ -220,6 +221,7 @@ namespace Facebook.Unity
                 }
                 result = new Result(answer);
             }
+            UnityEngine.Host.Print("facebook", "graph " + method + " " + query + " -> " + result.RawResult);
             if (callback != null)
             {
                 callback(result);
@@ -250,6 +252,7 @@ namespace Facebook.Unity
                     { "to", string.Join(",", picked) }
                 });
             }
+            UnityEngine.Host.Print("facebook", "app request \"" + message + "\" data \"" + data + "\" -> " + result.RawResult);
             if (callback != null)
             {
                 callback(result);
@@ -269,6 +272,7 @@ namespace Facebook.Unity
                 StandInPosts.Add(string.Join(" | ", link, linkName, linkCaption, linkDescription));
                 result = new Result(new Dictionary<string, object> { { "postId", AccessToken.CurrentAccessToken.UserId + "_" + StandInPosts.Count } });
             }
+            UnityEngine.Host.Print("facebook", "feed post " + string.Join(" | ", link, linkName, linkCaption, linkDescription) + " -> " + result.RawResult);
             if (callback != null)
             {
                 callback(result);

@@ -53,8 +53,6 @@ namespace GameSparks.Core
             get { return requests; }
         }
 
-        public static Action<string> Output { get; set; }
-
         // Forgets accounts and requests; the data file is read again on the next event.
         public static void Reset()
         {
@@ -215,11 +213,11 @@ namespace GameSparks.Core
         static void Receive(string kind, string eventKey, Dictionary<string, object> attributes, Dictionary<string, object> answer)
         {
             requests.Add(new Request { Kind = kind, EventKey = eventKey, Attributes = attributes });
-            if (Output == null)
+            if (UnityEngine.Host.Output == null)
             {
                 return;
             }
-            string line = "server: " + kind + (eventKey == null ? "" : " " + eventKey) + " " + Json.Serialize(attributes);
+            string line = kind + (eventKey == null ? "" : " " + eventKey) + " " + Json.Serialize(attributes);
             if (answer.ContainsKey("error"))
             {
                 line += " -> " + ((Dictionary<string, object>)answer["error"])["DETAILS"];
@@ -228,7 +226,7 @@ namespace GameSparks.Core
             {
                 line += " -> " + answer["userId"] + ((bool)answer["newPlayer"] ? " (new player)" : "");
             }
-            Output(line);
+            UnityEngine.Host.Print("server", line);
         }
     }
 }

@@ -279,6 +279,7 @@ namespace SA.Android.Vending.BillingClient
         public void LaunchBillingFlow(AN_BillingFlowParams flowParams)
         {
             StandInFlows.Add(flowParams.SkuDetails.Sku);
+            UnityEngine.Host.Print("billing", "flow for " + flowParams.SkuDetails.Sku + " -> not paid, user canceled");
             if (listener != null)
             {
                 listener.OnPurchasesUpdated(new SA_Result(new SA_Error(USER_CANCELED, "User canceled")), new List<AN_Purchase>());

@@ -48,6 +48,7 @@ namespace SA.Android.App
         public void StartActivityForResult(AN_Intent intent, Action<AN_ActivityResult> callback)
         {
             StandInOpened.Add(intent.Action);
+            UnityEngine.Host.Print("google play", intent.Action + " screen opened");
             callback(new AN_ActivityResult());
         }
 
@@ -99,6 +100,7 @@ namespace SA.Android.GMS.Games
             if (AN_Games.SignedIn)
             {
                 AN_Games.StandInScores.Add((leaderboardId, score, scoreTag));
+                UnityEngine.Host.Print("google play", "score " + score + " submitted to " + leaderboardId);
             }
         }
     }
@@ -115,6 +117,7 @@ namespace SA.Android.GMS.Games
             if (AN_Games.SignedIn)
             {
                 AN_Games.StandInUnlocked.Add(achievementId);
+                UnityEngine.Host.Print("google play", "achievement " + achievementId + " unlocked");
             }
         }
 
@@ -123,6 +126,7 @@ namespace SA.Android.GMS.Games
             if (AN_Games.SignedIn)
             {
                 AN_Games.StandInIncrements.Add((achievementId, numSteps));
+                UnityEngine.Host.Print("google play", "achievement " + achievementId + " incremented by " + numSteps);
             }
         }
     }

@@ -55,6 +55,8 @@ namespace SA.Android.App
         public static void Schedule(AN_NotificationRequest request)
         {
             StandInScheduled.Add(request);
+            UnityEngine.Host.Print("notifications", "scheduled " + request.Identifier + " \"" + request.Content.ContentTitle + "\" \""
+                + request.Content.ContentText + "\" in " + request.Trigger.Delay + " (at " + DateTime.Now.Add(request.Trigger.Delay).ToString("yyyy-MM-dd HH:mm") + ")");
         }
     }
 }

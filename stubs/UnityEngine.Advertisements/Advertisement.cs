@@ -79,6 +79,7 @@ namespace UnityEngine.Advertisements
                 {
                     listener.OnUnityAdsDidError("Placement " + placementId + " is not ready to be shown");
                 }
+                Host.Print("ads", "show " + (placementId ?? "(default placement)") + " -> " + ShowResult.Failed);
                 showOptions?.resultCallback?.Invoke(ShowResult.Failed);
                 return;
             }
@@ -93,6 +94,7 @@ namespace UnityEngine.Advertisements
             {
                 listener.OnUnityAdsDidFinish(placementId, ShowResult.Finished);
             }
+            Host.Print("ads", "show " + (placementId ?? "(default placement)") + " -> " + ShowResult.Finished);
             showOptions?.resultCallback?.Invoke(ShowResult.Finished);
         }
     }

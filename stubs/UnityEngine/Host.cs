@@ -55,6 +55,15 @@ namespace UnityEngine
 
         public static int CurrentScene { get; private set; } = -1;
 
+        /// <summary>Where the outside services' stand-ins print what they did; null (the tests) prints nothing.</summary>
+        public static Action<string> Output { get; set; }
+
+        /// <summary>One line of output, prefixed by the service's name.</summary>
+        public static void Print(string service, string line)
+        {
+            Output?.Invoke(service + ": " + line);
+        }
+
         /// <summary>All live GameObjects in creation order, active or not.</summary>
         public static IEnumerable<GameObject> Objects
         {
