@@ -263,16 +263,17 @@ namespace Facebook.Unity
             string linkDescription = "", Uri picture = null, string mediaSource = "", FacebookDelegate<IShareResult> callback = null)
         {
             Result result;
+            string post = string.Join(" | ", link, linkName, linkCaption, linkDescription);
             if (!IsLoggedIn)
             {
                 result = new Result(null, "not logged in");
             }
             else
             {
-                StandInPosts.Add(string.Join(" | ", link, linkName, linkCaption, linkDescription));
+                StandInPosts.Add(post);
                 result = new Result(new Dictionary<string, object> { { "postId", AccessToken.CurrentAccessToken.UserId + "_" + StandInPosts.Count } });
             }
-            UnityEngine.Host.Print("facebook", "feed post " + string.Join(" | ", link, linkName, linkCaption, linkDescription) + " -> " + result.RawResult);
+            UnityEngine.Host.Print("facebook", "feed post " + post + " -> " + result.RawResult);
             if (callback != null)
             {
                 callback(result);
