@@ -31,6 +31,9 @@ public class AutoRepairTrigger : MonoBehaviour {
 
 	void OnTriggerExit(Collider other)
 	{
-		autoRepairButton.SetActive(false);
+		if (other.name.Contains("MyTaxi"))
+		{
+			autoRepairButton.SetActive(false);
+		}
 	}
 }

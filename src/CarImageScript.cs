@@ -22,7 +22,8 @@ public class CarImageScript : MonoBehaviour
     private float speed = 10;
 
     /// <summary>
-    /// Rotation restarts each time the object is enabled and stops when it is disabled.
+    /// Rotation restarts each time the object is enabled and stops when it is disabled, turning the
+    /// car back to its starting angle.
     /// </summary>
     void OnEnable()
     {
@@ -32,7 +33,7 @@ public class CarImageScript : MonoBehaviour
     void OnDisable()
     {
         doRotation = false;
-        transform.Rotate(Vector3.zero);
+        transform.localEulerAngles = Vector3.zero;
     }
 
     /// <summary>

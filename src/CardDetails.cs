@@ -103,6 +103,7 @@ public class CardDetails
               }
               else
               {
+                  this.card_available_balance += amt;
               }
           });
         return true;
@@ -131,6 +132,7 @@ public class CardDetails
              }
              else
              {
+                 this.card_available_balance -= amt;
              }
          });
         return true;
@@ -142,11 +144,12 @@ public class CardDetails
 
         new LogEventRequest().SetDurable(true).SetEventKey("USER_CCARD_DETAILS_SET")
          .SetEventAttribute("VALUE", 0).SetEventAttribute("REQUEST_ID", 3)
-         .SetEventAttribute("AVAILABLE", isAvailable ? 1 : 0).Send((responses) =>
+         .SetEventAttribute("AVAILABLE", 0).Send((responses) =>
          {
 
              if (!responses.HasErrors)
              {
+                 isAvailable = false;
              }
              else
              {

@@ -34,8 +34,8 @@ public class DestinationMarker : MonoBehaviour
 		if (other.gameObject.name.Contains ("MyTaxi")) {
 
              // Integer Random.Range excludes the maximum, so any drop point can be picked. With
-             // fewer than two, the node picked earlier, or null, is passed on.
-             if (dropPoint.Length > 1) {
+             // none, the node picked earlier, or null, is passed on.
+             if (dropPoint.Length > 0) {
                 newCurrentNode = dropPoint[Random.Range(0, dropPoint.Length)];
             }
 

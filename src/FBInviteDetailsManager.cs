@@ -37,7 +37,8 @@ public class FBInviteDetailsManager {
                           if(invitiList1==null)
                           {
                               Game.Logging(" findInvitations is null");
-                              // A missing list leaves IsFinalized false for good.
+                              // A missing list means no invitations.
+                              isFinalized = true;
                               return;
                           }
                           foreach (GSData carData in invitiList1)
@@ -46,9 +47,8 @@ public class FBInviteDetailsManager {
                               if (invitationGSData == null)
                               {
                                   Game.Logging(" findInvitations2 is null");
-                                  // One entry without data ends the whole loop. Entries already
-                                  // added stay, but IsFinalized never becomes true.
-                                  return;
+                                  // An entry without data is skipped.
+                                  continue;
                               }
                               Game.Logging("invitationGSData " + invitationGSData);
 

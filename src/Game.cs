@@ -24,7 +24,7 @@ public class Game : MonoBehaviour {
 		}
 	}
 	//Analytics values
-	public static int TotalDistanceTravel=0;
+	public static float TotalDistanceTravel=0;
 	public static int OnTimeDrop=0;
 	public static int PickAndDrops=0;
 	public static int BreakFreeHero=0;

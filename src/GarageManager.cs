@@ -109,6 +109,10 @@ public class GarageManager : MonoBehaviour
     {
         this.takeKeysButton.interactable = false;
         this.selectedCarIndex = this.currentIndex;
+        foreach (CarInfoScript car in this.carsInGarage)
+        {
+            car.SelectedToDrive = false;
+        }
         this.carsInGarage[this.currentIndex].SelectedToDrive = true;
     }
 }

@@ -49,7 +49,7 @@ public class LoadingScript : MonoBehaviour
             {
                 counter = 1;
                 carIcon.rectTransform.localPosition = startPosition;
-                carIcon.color = new Color(carIcon.color.r, carIcon.color.g, carIcon.color.b, 255);
+                carIcon.color = new Color(carIcon.color.r, carIcon.color.g, carIcon.color.b, 1);
 
 
             }

@@ -34,7 +34,7 @@ public class LocalPushNotificationManager : MonoBehaviour
     }
     public void ShowTips()
     {
-        int index = UnityEngine.Random.Range(0, Game.tips.Length - 1);
+        int index = UnityEngine.Random.Range(0, Game.tips.Length);
         if (username == null)
             return;
         string tipss = Game.tips[index];

@@ -77,7 +77,7 @@ public class LoginManager : MonoBehaviour {
 
         if (result.Error != null)
         {
-            
+            _GameSparksEmailLogin();
         }
         else
         {
@@ -173,11 +173,12 @@ public class LoginManager : MonoBehaviour {
 
     public void _GameSparksEmailLogin()
     {
-        
-        if (FB.IsLoggedIn)
+        // No Facebook session is needed to sign in by email; only the name comes from Facebook.
         {
-
-            FBData.instance.GetMyName();
+            if (FB.IsLoggedIn)
+            {
+                FBData.instance.GetMyName();
+            }
             string emailid= PlayerPrefs.GetString("emailid", string.Empty);
             string password= PlayerPrefs.GetString("password", string.Empty);
 

@@ -87,7 +87,7 @@ public class LoginScreenManager : MonoBehaviour
                 {
                     this.signIn_signupScreen.SetActive(false);
                     LoginManager.instance.isLogin = true;
-                    LoginManager.instance.SetupOfFirstTimeLogin();
+                    LoginManager.instance._SetupOfFirstTimeLogin();
 
                 }
                 Game.Logging("Worked");

@@ -142,7 +142,7 @@ public class MyGarageManager : MonoBehaviour {
         }
         if( gameStartTime.Day == DateTime.Now.Day )
         {
-            if ( gameStartTime.Day > lastPlayedDay && gameStartTime.Month >= lastPlayedMonth )
+            if ( gameStartTime.Date > new DateTime(lastPlayedYear, lastPlayedMonth, 1).AddDays(lastPlayedDay - 1) )
             {
                 if (carOnRentInfo != null)
                 {

@@ -61,6 +61,7 @@ public class MyGarageScript : GarageManager
                 takeKeysButton.gameObject.SetActive(true);
                 takeKeysButton.interactable = false;
                 
+                photo.gameObject.SetActive(true);
                 photo.sprite = FBData.instance.GetPhoto(UserDetails.instance.User_id);
                 nameText.text = "Driving By: You";
                 rent_Amt_Text.text = string.Empty;
@@ -106,14 +107,14 @@ public class MyGarageScript : GarageManager
         else
         {
             // The caris indeed rented NOT owned by me
-            if (FBData.instance.GetPhoto(carsInGarage[i].Driver_id) != null)
+            if (FBData.instance.GetPhoto(carsInGarage[i].Owner_id) != null)
             {
                 photo.gameObject.SetActive(true);
-                photo.sprite = FBData.instance.GetPhoto(carsInGarage[i].Driver_id);
+                photo.sprite = FBData.instance.GetPhoto(carsInGarage[i].Owner_id);
             }
-            if (FBData.instance.GetName(carsInGarage[i].Driver_id) != null)
+            if (FBData.instance.GetName(carsInGarage[i].Owner_id) != null)
             {
-                nameText.text = "Owner: " + FBData.instance.GetName(carsInGarage[i].Driver_id);
+                nameText.text = "Owner: " + FBData.instance.GetName(carsInGarage[i].Owner_id);
             }
             if (carsInGarage.Count > 1)
             {

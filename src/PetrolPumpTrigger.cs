@@ -30,8 +30,11 @@ public class PetrolPumpTrigger : MonoBehaviour
 	}
 	void OnTriggerExit(Collider other)
 	{
-		// Hides on any collider leaving, not just the taxi.
-		petrolpumpButton.SetActive(false);
+		// Only the taxi leaving hides the button; it waits at the pump until the popup clears Game.isMoving.
+		if(other.name.Contains("MyTaxi"))
+		{
+			petrolpumpButton.SetActive(false);
+		}
 	}
 
 }

@@ -114,8 +114,8 @@ public class ShowroomScript : MonoBehaviour
     public void BuyCar()
     {
         Game.Logging(UserDetails.instance.Balance + "  showroom price " + currentBuyableCarInStore.ShowroomPrice);
-        // Strictly less than: a price equal to the balance is refused.
-        if (currentBuyableCarInStore.ShowroomPrice < UserDetails.instance.Balance)
+        // A price equal to the balance is paid.
+        if (currentBuyableCarInStore.ShowroomPrice <= UserDetails.instance.Balance)
         {
             confirmationPanel.SetActive(true);
             // The index points into the manager's list, since buyableCarsInStore is that same

@@ -39,7 +39,7 @@ public class StoryLineGarageManager : GarageManager
             Invoke("LoadingData", 1);
             return;
         }
-        if (fbInviteDetailsManager.InvitiList != null && fbInviteDetailsManager.InvitiList.Count > 0)
+        if (fbInviteDetailsManager.InvitiList != null && fbInviteDetailsManager.InvitiCarList.Count > 0)
         {
 
             if (fbInviteDetailsManager.InvitiCarList == null && !fbInviteDetailsManager.IsFinalized)

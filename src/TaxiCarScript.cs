@@ -257,10 +257,9 @@ public class TaxiCarScript : CarScript
                     transform.Translate(movement);
                     if (isMeterDown)
                     {
-                        // Each frame's distance is cast to int before it is added.
-                        metervalue += (int)Mathf.Abs(movement.z);
+                        metervalue += Mathf.Abs(movement.z);
                     }
-                    Game.TotalDistanceTravel += (int)Mathf.Abs(movement.z);
+                    Game.TotalDistanceTravel += Mathf.Abs(movement.z);
                     ConsumePetrol(Mathf.Abs(movement.z));
 				}
 
@@ -278,9 +277,9 @@ public class TaxiCarScript : CarScript
 
                     transform.Translate(movement);
 					if (isMeterDown) {
-						metervalue += (int)Mathf.Abs (movement.z);
+						metervalue += Mathf.Abs (movement.z);
 					}
-					Game.TotalDistanceTravel += (int)Mathf.Abs (movement.z);
+					Game.TotalDistanceTravel += Mathf.Abs (movement.z);
 					ConsumePetrol(Mathf.Abs(movement.z));
                 }
                 // Turn rate scales with speed, so a stopped car cannot turn and steering inverts

@@ -22,7 +22,7 @@ public class TowVanPopupScript : MonoBehaviour {
 	public void TowinPopupPay()
 	{
 		int isenough = 0;
-        if (UserDetails.instance.Balance > Game.TowingAmount)
+        if (UserDetails.instance.Balance >= Game.TowingAmount)
         {
             GameServiceManager.instance.UpdateEvent("CgkIqeD38-wREAIQDw");
             UserDetails.instance.Balance -= Game.TowingAmount;

@@ -18,7 +18,7 @@ public class UpgradeDecalPanelScript : MonoBehaviour
 
     private void OnEnable()
     {
-        GameServiceManager.instance.UpdateEvent("\tYOUR_ACHIEVEMENT_ID_UPGRADE_DECAL_POPUP");
+        GameServiceManager.instance.UpdateEvent("YOUR_ACHIEVEMENT_ID_UPGRADE_DECAL_POPUP");
         UpdateDecalPrice();
     }
 
@@ -73,7 +73,7 @@ public class UpgradeDecalPanelScript : MonoBehaviour
     public void BuyDecalType1()
     {
 
-        if (UserDetails.instance.Balance > dpi.Decal1Price)
+        if (UserDetails.instance.Balance >= dpi.Decal1Price)
         {
             GameServiceManager.instance.UpdateEvent("YOUR_ACHIEVEMENT_ID_BUY_DECAL");
             UserDetails.instance.Balance -= dpi.Decal1Price;
@@ -93,7 +93,7 @@ public class UpgradeDecalPanelScript : MonoBehaviour
     }
     public void BuyDecalType2()
     {
-        if (UserDetails.instance.Balance > dpi.Decal2Price)
+        if (UserDetails.instance.Balance >= dpi.Decal2Price)
         {
             GameServiceManager.instance.UpdateEvent("YOUR_ACHIEVEMENT_ID_BUY_DECAL");
             UserDetails.instance.Balance -= dpi.Decal2Price;
@@ -114,7 +114,7 @@ public class UpgradeDecalPanelScript : MonoBehaviour
     public void BuyDecalType3()
     {
 
-        if (UserDetails.instance.Balance > dpi.Decal3Price)
+        if (UserDetails.instance.Balance >= dpi.Decal3Price)
         {
             GameServiceManager.instance.UpdateEvent("YOUR_ACHIEVEMENT_ID_BUY_DECAL");
             UserDetails.instance.Balance -= dpi.Decal3Price;
@@ -135,7 +135,7 @@ public class UpgradeDecalPanelScript : MonoBehaviour
     public void BuyDecalType4()
     {
 
-        if (UserDetails.instance.Balance > dpi.Decal4Price)
+        if (UserDetails.instance.Balance >= dpi.Decal4Price)
         {
             GameServiceManager.instance.UpdateEvent("YOUR_ACHIEVEMENT_ID_BUY_DECAL");
             UserDetails.instance.Balance -= dpi.Decal4Price;
@@ -156,7 +156,7 @@ public class UpgradeDecalPanelScript : MonoBehaviour
     public void BuyDecalType5()
     {
 
-        if (UserDetails.instance.Balance > dpi.Decal5Price)
+        if (UserDetails.instance.Balance >= dpi.Decal5Price)
         {
             GameServiceManager.instance.UpdateEvent("YOUR_ACHIEVEMENT_ID_BUY_DECAL");
             UserDetails.instance.Balance -= dpi.Decal5Price;
@@ -177,7 +177,7 @@ public class UpgradeDecalPanelScript : MonoBehaviour
     public void BuyDecalType6()
     {
 
-        if (UserDetails.instance.Balance > dpi.Decal6Price)
+        if (UserDetails.instance.Balance >= dpi.Decal6Price)
         {
             GameServiceManager.instance.UpdateEvent("YOUR_ACHIEVEMENT_ID_BUY_DECAL");
             UserDetails.instance.Balance -= dpi.Decal6Price;

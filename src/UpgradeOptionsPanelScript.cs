@@ -14,6 +14,9 @@ public class UpgradeOptionsPanelScript : MonoBehaviour
     private void OnEnable()
     {
         carUpgradeButton.interactable = false;
+        wheelUpgradeButton.interactable = true;
+        decalUpgradeButton.interactable = true;
+        colorUpgradeButton.interactable = true;
     }
 
     public void EnableUpgradeCarPanelButton()

@@ -84,7 +84,7 @@ public class UpgradeWheelPanelScript : MonoBehaviour {
 
     public void BuyWheelType1()
     {
-        if (UserDetails.instance.Balance > wpi.Tyre1Price)
+        if (UserDetails.instance.Balance >= wpi.Tyre1Price)
         {
             GameServiceManager.instance.UpdateEvent("YOUR_WHEEL_BOUGHT_EVENT_ID");
 
@@ -113,7 +113,7 @@ public class UpgradeWheelPanelScript : MonoBehaviour {
 
     public void BuyWheelType2()
     {
-        if (UserDetails.instance.Balance > wpi.Tyre2Price)
+        if (UserDetails.instance.Balance >= wpi.Tyre2Price)
         {
             GameServiceManager.instance.UpdateEvent("YOUR_WHEEL_BOUGHT_EVENT_ID");
 
@@ -141,7 +141,7 @@ public class UpgradeWheelPanelScript : MonoBehaviour {
 
     public void BuyWheelType3()
     {
-        if (UserDetails.instance.Balance > wpi.Tyre3Price)
+        if (UserDetails.instance.Balance >= wpi.Tyre3Price)
         {
             GameServiceManager.instance.UpdateEvent("YOUR_WHEEL_BOUGHT_EVENT_ID");
 
@@ -169,7 +169,7 @@ public class UpgradeWheelPanelScript : MonoBehaviour {
 
     public void BuyWheelType4()
     {
-        if (UserDetails.instance.Balance > wpi.Tyre4Price)
+        if (UserDetails.instance.Balance >= wpi.Tyre4Price)
         {
             GameServiceManager.instance.UpdateEvent("YOUR_WHEEL_BOUGHT_EVENT_ID");
 
@@ -197,7 +197,7 @@ public class UpgradeWheelPanelScript : MonoBehaviour {
 
     public void BuyWheelType5()
     {
-        if (UserDetails.instance.Balance > wpi.Tyre5Price)
+        if (UserDetails.instance.Balance >= wpi.Tyre5Price)
         {
             GameServiceManager.instance.UpdateEvent("YOUR_WHEEL_BOUGHT_EVENT_ID");
 
@@ -225,7 +225,7 @@ public class UpgradeWheelPanelScript : MonoBehaviour {
 
     public void BuyWheelType6()
     {
-        if (UserDetails.instance.Balance > wpi.Tyre6Price)
+        if (UserDetails.instance.Balance >= wpi.Tyre6Price)
         {
             GameServiceManager.instance.UpdateEvent("YOUR_WHEEL_BOUGHT_EVENT_ID");
 

@@ -224,6 +224,10 @@ public class CityTests
     public void Job33_DropOffPaysFareAndFreesTaxi()
     {
         City();
+        foreach (DestinationMarker marker in UnityEngine.Object.FindObjectsOfType(typeof(DestinationMarker)))
+        {
+            marker.dropPoint = new[] { marker.dropPoint[1] };
+        }
         int fare = PickUpPassenger1();
         int balance = Play.Balance;
         int drops = Game.PickAndDrops;
@@ -235,7 +239,10 @@ public class CityTests
         Assert.Equal(drops + 1, Game.PickAndDrops);
         Assert.Equal(TaxiState.FreeToHire, Taxi.currentTaxiState);
         Assert.True(Play.Shows("Passenger1"));
+        Assert.EndsWith("DropPointRight", Play.Get<PedestrianObject>("Passenger1").m_currentNode.name);
         Assert.False(Play.Shows("NavigationArrow"));
+        // The meter and the distance count every frame's move, however short.
+        Assert.True(Taxi.metervalue > 10f && Game.TotalDistanceTravel > Taxi.metervalue);
         Play.Do("click DropOffCloseButton", "wait 1");
         Assert.False(Play.Shows("DropOffPopup"));
         Assert.True(Taxi.speed > 0f);
@@ -361,16 +368,16 @@ public class CityTests
     }
 
     [Fact]
-    public void Tow_NeedsMoreThanTheCharge()
+    public void Tow_NeedsTheWholeCharge()
     {
         City();
         Taxi.carHealth = 10f;
-        UserDetails.instance.Balance = Game.TowingAmount;
+        UserDetails.instance.Balance = Game.TowingAmount - 1;
         Play.Do("press AcceleratePedal");
         Until("TowVanPopup");
         Play.Do("click TowPayButton");
         Assert.True(Play.Shows("LowFundsPopup"));
-        Assert.Equal(Game.TowingAmount, Play.Balance);
+        Assert.Equal(Game.TowingAmount - 1, Play.Balance);
     }
 
     [Fact]
@@ -380,6 +387,13 @@ public class CityTests
         ReverseTo("PetrolPumpButton");
         Taxi.PetrolInTank = 40f;
         int balance = Play.Balance;
+        // A car passing through the forecourt while the taxi waits leaves the button showing.
+        GameObject car = new GameObject("PassingCar");
+        car.AddComponent<BoxCollider>().size = new Vector3(2f, 2f, 2f);
+        car.transform.position = new Vector3(4f, 0f, -14f);
+        Play.Do("wait 0.1");
+        car.transform.position = new Vector3(40f, 0f, -14f);
+        Play.Do("wait 0.1");
         Play.Do("click PetrolPumpButton");
         Assert.True(Play.Shows("PetrolPumpPopup"));
         Play.Do("click FuelItButton");

@@ -39,7 +39,7 @@ public class ShopAndServicesTests
     }
 
     [Fact]
-    public void ShowroomBrowsesModelsAndRefusesAPriceEqualToTheBalance()
+    public void ShowroomBrowsesModelsAndRefusesAPriceAboveTheBalance()
     {
         Play.SignedIn();
         Play.Do("click ShowroomButton", "click ShowroomNextButton", "click ShowroomNextButton");
@@ -47,9 +47,9 @@ public class ShopAndServicesTests
         Assert.True(Play.Shows("CarImage2"));
         Assert.False(Play.Get<Button>("ShowroomNextButton").interactable);
         Assert.True(Play.Get<Button>("ShowroomPreviousButton").interactable);
-        UserDetails.instance.Balance = 4000;
+        UserDetails.instance.Balance = 3999;
         Play.Do("click BuyCarButton");
-        Assert.Equal(4000, Play.Balance);
+        Assert.Equal(3999, Play.Balance);
         Assert.True(Play.Shows("NotEnoughMoneyPanel"));
         Assert.DoesNotContain("STORE_SET", Play.Events());
         Play.Do("click NotEnoughMoneyCloseButton", "click ShowroomPreviousButton");
@@ -203,6 +203,13 @@ public class ShopAndServicesTests
         Play.Do("click ColorTabButton", "click UpgradeCloseButton", "click UpgradeButton");
         Assert.True(Play.Shows("UpgradeCarPanel"));
         Assert.False(Play.Shows("UpgradeColorPanel"));
+        Assert.True(Play.Get<Button>("ColorTabButton").interactable);
+        // Keys taken for one car, then another: only the last is the one to drive.
+        Play.Do("click UpgradeShowcaseNextButton", "click UpgradeShowcaseTakeKeysButton", "click UpgradeShowcasePreviousButton");
+        Assert.True(Play.Get<Button>("UpgradeShowcaseTakeKeysButton").interactable);
+        Play.Do("click UpgradeShowcaseTakeKeysButton", "click UpgradeShowcaseNextButton");
+        Assert.True(Play.Get<Button>("UpgradeShowcaseTakeKeysButton").interactable);
+        Assert.Single(MyGarageManager.instance.CarsInGarage, c => c.SelectedToDrive);
     }
 
     [Fact]
@@ -281,6 +288,9 @@ public class ShopAndServicesTests
         Assert.Equal(0L, Play.Sent("USER_CCARD_DETAILS_SET")["REQUEST_ID"]);
         Assert.True(card.PayCarBill(1500));
         Assert.False(card.PayCarBill(1));
+        card.CancelCreditCard();
+        Assert.False(card.IsAvailable);
+        Assert.Equal(0L, Play.Sent("USER_CCARD_DETAILS_SET")["AVAILABLE"]);
     }
 
     [Fact]

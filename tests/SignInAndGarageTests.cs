@@ -107,10 +107,13 @@ public class SignInAndGarageTests
     [Fact]
     public void EmailSignInOfANewAccountGetsTheFirstTimeSetup()
     {
-        OpenSignIn();
+        Play.Start(null);
+        Host.Wait(4);
+        Play.Do("click LoginManager _GameSparksEmailLogin");
         Play.Do("type EmailInput bob@example.com", "type PasswordInput pw", "type DisplayNameInput Bob", "click SignUpButton",
             "click MessagePanelCloseButton", "type EmailInput bob@example.com", "type PasswordInput pw", "click SignInButton");
         Assert.Equal("true", Play.Sent("USER_DETAILS")["LOGIN_FIRST_TIME"]);
+        Assert.Equal("bob@example.com", Play.Sent("USER_DETAILS")["FB_USER_ID"]);
         Assert.False(Play.Shows("SignInScreen"));
     }
 
@@ -146,6 +149,14 @@ public class SignInAndGarageTests
         GSServer.Request auth = GSServer.Requests.Skip(before).Single(r => r.Kind == "Authentication");
         Assert.Equal("ann@example.com", auth.Attributes["userName"]);
         Assert.False(Play.Shows("SignInScreen"));
+
+        // Without Facebook the saved email account signs in and loads.
+        Play.Start(null);
+        Host.Wait(4);
+        PlayerPrefs.SetString("emailid", "ann@example.com");
+        PlayerPrefs.SetString("password", "secret");
+        Play.Do("click LoginManager _GameSparksEmailLogin");
+        Assert.Equal(3, MyGarageManager.instance.CarsInGarage.Count);
     }
 
     [Fact]
@@ -262,6 +273,9 @@ public class SignInAndGarageTests
         Assert.Equal("1001", SentFor("RENTED_CAR_SPECIFICATION_SET", "20021")["DRIVER_ID"]);
         Assert.Equal("1001", SentFor("MY_GARAGE", "20021")["DRIVER_ID"]);
         Assert.False(Play.Get<UnityEngine.UI.Button>("MyGarageTakeKeysButton").interactable);
+        // The rented car still shows its owner, not me at the wheel.
+        Play.Do("click MyGaragePreviousButton", "click MyGarageNextButton");
+        Assert.DoesNotContain("Ann", Play.Text("MyGarageDriverName"));
 
         // The car driven before is released: mine and free, so it can be driven or rented out.
         Assert.Equal(1L, SentFor("CARS_ON_RENT", "10011")["AVAILABLE"]);
@@ -332,6 +346,15 @@ public class SignInAndGarageTests
         Host.Wait(2);
         Assert.Equal(4920, Play.Balance);
         Assert.Single(Play.Events(), "USER_BALANCE_SET");
+
+        // Last played on the last day of last year: today is a new day too.
+        Play.Start();
+        PlayerPrefs.SetInt("lastPlayedDay", 31);
+        PlayerPrefs.SetInt("lastPlayedMonth", 12);
+        PlayerPrefs.SetInt("lastPlayedYear", DateTime.Now.Year - 1);
+        Play.Restart();
+        Host.Wait(4);
+        Assert.Equal(4920, Play.Balance);
     }
 
     [Fact]
