@@ -33,15 +33,15 @@ public class FBInviteDetailsManager {
                   {
                       if (!response.HasErrors)
                       {
-                          List<GSData> invitiList1 = response.ScriptData.GetGSDataList("findInvitationsforMe");
-                          if(invitiList1==null)
+                          List<GSData> invitationDataList = response.ScriptData.GetGSDataList("findInvitationsforMe");
+                          if(invitationDataList==null)
                           {
                               Game.Logging(" findInvitations is null");
                               // A missing list means no invitations.
                               isFinalized = true;
                               return;
                           }
-                          foreach (GSData carData in invitiList1)
+                          foreach (GSData carData in invitationDataList)
                           {
                               GSData invitationGSData = carData.GetGSData("findInvitationsforMe");
                               if (invitationGSData == null)
@@ -109,11 +109,11 @@ public class FBInviteDetailsManager {
         /// <summary>
         /// Argument order is to, by, car, amount, matching the call above.
         /// </summary>
-        public FriendInvitesToMe(string invited_to, string invited_by, string card_id, int rent_amt)
+        public FriendInvitesToMe(string invited_to, string invited_by, string car_id, int rent_amt)
         {
             this.invited_by = invited_by;
             this.invited_to = invited_to;
-            this.car_id = card_id;
+            this.car_id = car_id;
             this.rent_amt = rent_amt;
         }
     }

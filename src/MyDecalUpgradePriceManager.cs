@@ -29,9 +29,9 @@ public class MyDecalUpgradePriceManager : MonoBehaviour
     }
     public DecalPriceInfo GetDecalPriceInfo(ModelID model_id)
     {
-        foreach (DecalPriceInfo _cpi in decalPriceInfoList)
+        foreach (DecalPriceInfo _dpi in decalPriceInfoList)
         {
-            if (_cpi.ModelID == model_id) { return _cpi; }
+            if (_dpi.ModelID == model_id) { return _dpi; }
         }
         return null;
     }

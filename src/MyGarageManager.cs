@@ -28,15 +28,15 @@ public class MyGarageManager : MonoBehaviour {
     {
         get
         {
-            int NumberOfCarsOwned = 0;
+            int numberOfCarsOwned = 0;
             foreach( CarInfoScript c in carsInGarage)
             {
                 if(c.Owner_id == UserDetails.instance.User_id)
                 {
-                    NumberOfCarsOwned++;
+                    numberOfCarsOwned++;
                 }
             }
-            return NumberOfCarsOwned;
+            return numberOfCarsOwned;
         }
     }
 
@@ -166,16 +166,16 @@ public class MyGarageManager : MonoBehaviour {
         {
             if (!isRentAvailablityChecked)
             {
-                int temp = 1;
+                int count = 1;
                 string car_ids = string.Empty;
                 foreach (CarInfoScript c in myCarOnRents)
                 {
                     car_ids += c.Car_id;
-                    if (temp < myCarOnRents.Count)
+                    if (count < myCarOnRents.Count)
                     {
                         car_ids += ",";
                     }
-                    temp++;
+                    count++;
                 }
                 if (car_ids != string.Empty)
                 {

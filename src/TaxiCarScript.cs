@@ -141,17 +141,17 @@ public class TaxiCarScript : CarScript
     private void OnDrawGizmos()
     {
         Gizmos.color = Color.cyan;
-        float rayCount = 3f;
+        float rayLength = 3f;
         Vector3 offset = new Vector3(0, 0.5f, 0);
         Vector3 start = transform.position + offset;
-        Gizmos.DrawRay(start, transform.forward*rayCount); //centralFront
-        Gizmos.DrawRay(start+ transform.right * 0.5f, transform.forward * rayCount);//frontLeft
-        Gizmos.DrawRay(start + transform.right * -0.5f, transform.forward * rayCount);//frontright
+        Gizmos.DrawRay(start, transform.forward*rayLength); //centralFront
+        Gizmos.DrawRay(start+ transform.right * 0.5f, transform.forward * rayLength);//frontLeft
+        Gizmos.DrawRay(start + transform.right * -0.5f, transform.forward * rayLength);//frontright
 
         Gizmos.color = Color.green;
-        Gizmos.DrawRay(start, transform.forward *-1* rayCount);//centralRear
-        Gizmos.DrawRay(start + transform.right * 0.5f, transform.forward * -1 * rayCount);//rearLeft
-        Gizmos.DrawRay(start + transform.right * -0.5f, transform.forward * -1 * rayCount);//rearRight
+        Gizmos.DrawRay(start, transform.forward *-1* rayLength);//centralRear
+        Gizmos.DrawRay(start + transform.right * 0.5f, transform.forward * -1 * rayLength);//rearLeft
+        Gizmos.DrawRay(start + transform.right * -0.5f, transform.forward * -1 * rayLength);//rearRight
     }
 
     /// <summary>
@@ -163,20 +163,20 @@ public class TaxiCarScript : CarScript
         bool hitFront = false;
         bool hitRear = false;
 
-        float rayCount = 2f;
+        float rayLength = 2f;
 
         RaycastHit hit;
         Vector3 offset = new Vector3(0, 0.5f, 0);
         Vector3 start = transform.position + offset;
         //for front
-        if (Physics.Raycast(start, transform.forward, out hit, rayCount))
+        if (Physics.Raycast(start, transform.forward, out hit, rayLength))
         {
             if (hit.collider.gameObject.tag.Equals("Building"))
             {
                 hitFront = true;
             }
         }
-        if (Physics.Raycast(start+transform.right*-0.5f, transform.forward, out hit, rayCount))
+        if (Physics.Raycast(start+transform.right*-0.5f, transform.forward, out hit, rayLength))
         {
             
             if (hit.collider.gameObject.tag.Equals("Building"))
@@ -184,7 +184,7 @@ public class TaxiCarScript : CarScript
                 hitFront = true;
             }
         }
-        if (Physics.Raycast(start+transform.right*0.5f, transform.forward, out hit, rayCount))
+        if (Physics.Raycast(start+transform.right*0.5f, transform.forward, out hit, rayLength))
         {
 
             if (hit.collider.gameObject.tag.Equals("Building"))
@@ -193,21 +193,21 @@ public class TaxiCarScript : CarScript
             }
         }
         //for rear
-        if (Physics.Raycast(start, transform.forward*-1, out hit, rayCount))
+        if (Physics.Raycast(start, transform.forward*-1, out hit, rayLength))
         {
             if (hit.collider.gameObject.tag.Equals("Building"))
             {
                 hitRear = true;
             }
         }
-        if (Physics.Raycast(start+transform.right*-0.5f, transform.forward * -1, out hit, rayCount))
+        if (Physics.Raycast(start+transform.right*-0.5f, transform.forward * -1, out hit, rayLength))
         {
             if (hit.collider.gameObject.tag.Equals("Building"))
             {
                 hitRear = true;
             }
         }
-        if (Physics.Raycast(start+transform.right*0.5f, transform.forward * -1, out hit, rayCount))
+        if (Physics.Raycast(start+transform.right*0.5f, transform.forward * -1, out hit, rayLength))
         {
             if (hit.collider.gameObject.tag.Equals("Building"))
             {

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 public class UpgradeDecalPanelScript : MonoBehaviour
 {
 
-    ToggleGroup wheelToggleGroup;
+    ToggleGroup decalToggleGroup;
     public Text[] costs;
     public Button[] payButtons;
     public Toggle[] decalsToggleButtons;
