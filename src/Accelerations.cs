@@ -61,7 +61,7 @@ public class Accelerations{
 		acceleration_limit = acceleration_next_limit;
 		// The step is integer division, so any remainder is lost and the last limit can fall short
 		// of the max. A Times_acceleration_can_upgrade of zero throws DivideByZeroException.
-		acceleration_next_limit += (int)(cei.Acceleration_max_limit - cei.Acceleration_initial_limit)/cei.Times_acceleration_can_upgrade;
+		acceleration_next_limit += (cei.Acceleration_max_limit - cei.Acceleration_initial_limit)/cei.Times_acceleration_can_upgrade;
 		// The price is truncated each time, so 1.5 times 225 gives 337, not 337.5.
 		acceleration_price = (int)(acceleration_price * rate_of_price_increment);
 	}

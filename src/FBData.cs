@@ -103,8 +103,7 @@ public class FBData : MonoBehaviour {
         // Pictures 16 px wide or smaller are not cached, so the next GetPhoto downloads again.
         if (_texture != null && _texture.width > 16)
         {
-            Texture2D _tempTexture = _texture;
-            photo = Sprite.Create(_tempTexture, new Rect(0, 0, _tempTexture.width, _tempTexture.height), new Vector2(0.5f, 0.5f), 256.0f);
+            photo = Sprite.Create(_texture, new Rect(0, 0, _texture.width, _texture.height), new Vector2(0.5f, 0.5f), 256.0f);
 
             // Overlapping downloads for one id can both finish. The first is kept, since Add
             // throws on a duplicate key.

@@ -57,7 +57,7 @@ public class FBInvitationOnCar : MonoBehaviour {
                       {
                           if (responseDelegate != null)
                           {
-                              responseDelegate(2 /*i*/,"Invitation  Send\n Successfully" /*msg*/);
+                              responseDelegate(2, "Invitation  Send\n Successfully");
                           }
 
                       }
@@ -65,7 +65,7 @@ public class FBInvitationOnCar : MonoBehaviour {
                       {
                           if (responseDelegate != null)
                           {
-                              responseDelegate(0 /*i*/, "Invitation  failed" /*msg*/);
+                              responseDelegate(0, "Invitation  failed");
                           }
                           Game.Logging("Error in sending invite list");
                       }
@@ -86,7 +86,7 @@ public class FBInvitationOnCar : MonoBehaviour {
 		{
             if (responseDelegate != null)
             {
-                responseDelegate(0 /*i*/, "Invitation  failed" /*msg*/);
+                responseDelegate(0, "Invitation  failed");
             }
 			Game.Logging("Error - Check log for details");
 			Game.Logging("Error Response:\n" + result.Error);
@@ -95,7 +95,7 @@ public class FBInvitationOnCar : MonoBehaviour {
 		{
             if (responseDelegate != null)
             {
-                responseDelegate(-1 /*i*/, "You canceled\n invitation" /*msg*/);
+                responseDelegate(-1, "You canceled\n invitation");
             }
 			
 			Game.Logging("Cancelled - Check log for details");
@@ -105,7 +105,7 @@ public class FBInvitationOnCar : MonoBehaviour {
 		{
             if (responseDelegate != null)
             {
-                responseDelegate(1 /*i*/, "Please wait sending\n invitation" /*msg*/);
+                responseDelegate(1, "Please wait sending\n invitation");
             }
 			Game.Logging("Success - Check log for details");
             Game.Logging ("Success Response:\n" + result.RawResult );

@@ -44,7 +44,7 @@ public class FuelTanks {
 		fueltank_limit = fueltank_next_limit;
 		// A Times_fueltank_can_upgrade of zero throws, and the remainder of the division is
 		// dropped.
-		fueltank_next_limit += (int)(cei.Fueltank_max_limit - cei.Fueltank_initial_limit)/cei.Times_fueltank_can_upgrade;
+		fueltank_next_limit += (cei.Fueltank_max_limit - cei.Fueltank_initial_limit)/cei.Times_fueltank_can_upgrade;
 		fueltank_price = (int)(fueltank_price * rate_of_price_increment);
 	}
 

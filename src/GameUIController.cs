@@ -107,7 +107,7 @@ public class GameUIController : MonoBehaviour
 			{
 				timerText.color= Color.white;
 			}
-			timerText.text = "Timer: " + timetoTimeString(time).ToString();
+			timerText.text = "Timer: " + timetoTimeString(time);
 			gameUIFairAmtText.text = "Fair: $" + TaxiCarScript.instance.fairAmount;
 		} 
 		else 

@@ -42,7 +42,7 @@ public class Handlings {
         Game.Logging("handling : Current= " + handling_limit +" Next= " + this.handling_next_limit);
 		handling_limit = handling_next_limit;
 		// Integer step of (max - initial) / times. A times value of zero throws.
-		handling_next_limit += (int)(cei.Handling_max_limit - cei.Handling_initial_limit)/cei.Times_handling_can_upgrade;
+		handling_next_limit += (cei.Handling_max_limit - cei.Handling_initial_limit)/cei.Times_handling_can_upgrade;
 		// The price grows by 1.5 and is truncated, so 100 becomes 150.
 		handling_price = (int)(handling_price * rate_of_price_increment);
 	}

@@ -328,22 +328,22 @@ public class StoreScreenScript : MonoBehaviour, AN_iSkuDetailsResponseListener, 
         int flag = 0;
         if (selectedStoreItem == StoreItem.com_taxitaxi_cashtruck)
         {
-            headingText.text = "Cash Truck".ToString();
+            headingText.text = "Cash Truck";
             msgText.text = "It  will give you " + Game.cashTruckAmt + "(Game Currency)\n @ $2.99  only";
         }
         else if (selectedStoreItem == StoreItem.com_taxitaxi_treasurebox)
         {
-            headingText.text = "Treasure Box".ToString();
+            headingText.text = "Treasure Box";
             msgText.text = "It  will give you " + Game.treasureBoxAmt + "(Game Currency)\n @ $1.99  only";
         }
         else if (selectedStoreItem == StoreItem.com_taxitaxi_piggybank)
         {
-            headingText.text = "Piggy Bank".ToString();
+            headingText.text = "Piggy Bank";
             msgText.text = "It will give you " + Game.pigiBankAmt + "(Game Currency)\n @ $0.99  only";
         }
         else if (selectedStoreItem == StoreItem.com_taxitaxi_creditcard)
         {
-            headingText.text = "Credit Card".ToString();
+            headingText.text = "Credit Card";
             if (UserDetails.instance.CardDetails.IsAvailable == true)
             {
                 flag = 1;
@@ -357,7 +357,7 @@ public class StoreScreenScript : MonoBehaviour, AN_iSkuDetailsResponseListener, 
         }
         else if (selectedStoreItem == StoreItem.com_taxitaxi_onedayunlimitedwallet)
         {
-            headingText.text = "One Day Unlimited Wallet".ToString();
+            headingText.text = "One Day Unlimited Wallet";
             if (UserDetails.instance.unlimitedWalletPurchaseDay == System.DateTime.Now.Day)
             {
                 
@@ -373,12 +373,12 @@ public class StoreScreenScript : MonoBehaviour, AN_iSkuDetailsResponseListener, 
         }
         else if (selectedStoreItem == StoreItem.com_taxitaxi_insurance)
         {
-            headingText.text = "Insurance".ToString();
+            headingText.text = "Insurance";
             if (UserDetails.instance.InsuranceDetails.IsAvailable == true && UserDetails.instance.InsuranceDetails.IsExpired == false)
             {
                 flag = 1;
-                    System.DateTime tmrow = UserDetails.instance.InsuranceDetails.EndDate;
-                    string str = (tmrow.Day < 10 ? "0" + tmrow.Day.ToString() : tmrow.Day.ToString()) + "/" + (tmrow.Month < 10 ? "0" + tmrow.Month.ToString() : tmrow.Month.ToString()) + "/" + tmrow.Year;
+                    System.DateTime endDate = UserDetails.instance.InsuranceDetails.EndDate;
+                    string str = (endDate.Day < 10 ? "0" + endDate.Day.ToString() : endDate.Day.ToString()) + "/" + (endDate.Month < 10 ? "0" + endDate.Month.ToString() : endDate.Month.ToString()) + "/" + endDate.Year;
                     msgText.text = "Your Insurance is active.!!!\n Renew  Date: " + str;
             }
             else if (UserDetails.instance.InsuranceDetails.IsAvailable == true && UserDetails.instance.InsuranceDetails.IsExpired == true)
@@ -393,7 +393,7 @@ public class StoreScreenScript : MonoBehaviour, AN_iSkuDetailsResponseListener, 
         }
         else if (selectedStoreItem == StoreItem.com_taxitaxi_upgradelimit)
         {
-            headingText.text = "Upgrade Credit Card Limit".ToString();
+            headingText.text = "Upgrade Credit Card Limit";
             if (UserDetails.instance.CardDetails.IsAvailable == true)
             {
                 msgText.text = "It  will increase  creditcard   limit \n by $30000(Game Currency)\n @ $0.99  only";

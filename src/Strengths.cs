@@ -43,7 +43,7 @@ public class Strengths {
 		strength_limit = strength_next_limit;
 		// Integer division, so a remainder is dropped. A Times_strength_can_upgrade of zero throws
 		// DivideByZeroException.
-		strength_next_limit += (int)(cei.Strength_max_limit - cei.Strength_initial_limit)/cei.Times_strength_can_upgrade;
+		strength_next_limit += (cei.Strength_max_limit - cei.Strength_initial_limit)/cei.Times_strength_can_upgrade;
 		strength_price = (int)(strength_price * rate_of_price_increment);
 	}
 
