@@ -88,7 +88,7 @@ public class CityTests
     }
 
     [Fact]
-    public void Job29_TaxiShowsSelectedCarsModelColourDecalAndTyres()
+    public void TaxiShowsSelectedCarsModelColourDecalAndTyres()
     {
         City(() => Answer("MY_GARAGE_GET", a =>
         {
@@ -108,7 +108,7 @@ public class CityTests
     }
 
     [Fact]
-    public void Job30_PedalsWheelFuelAndHud()
+    public void PedalsWheelFuelAndHud()
     {
         City();
         Play.Do("click PauseButton", "click SettingsButton", "click TouchControlToggle", "click SettingCloseButton");
@@ -157,7 +157,7 @@ public class CityTests
     }
 
     [Fact]
-    public void Job31_PassengerPickupQuotesFareAndStartsNavigator()
+    public void PassengerPickupQuotesFareAndStartsNavigator()
     {
         City();
         Until("Passenger1WaitingEffect", 130f);
@@ -199,7 +199,7 @@ public class CityTests
     }
 
     [Fact]
-    public void Job32_TimerCountsDownThenFareDropsEveryFiveSeconds()
+    public void TimerCountsDownThenFareDropsEveryFiveSeconds()
     {
         City();
         int fare = PickUpPassenger1();
@@ -221,7 +221,7 @@ public class CityTests
     }
 
     [Fact]
-    public void Job33_DropOffPaysFareAndFreesTaxi()
+    public void DropOffPaysFareAndFreesTaxi()
     {
         City();
         foreach (DestinationMarker marker in UnityEngine.Object.FindObjectsOfType(typeof(DestinationMarker)))
@@ -263,7 +263,7 @@ public class CityTests
     }
 
     [Fact]
-    public void Job34_CopFineDamagesAndIsPaidInCash()
+    public void CopFineDamagesAndIsPaidInCash()
     {
         City();
         int balance = Play.Balance;
@@ -316,7 +316,7 @@ public class CityTests
     }
 
     [Fact]
-    public void Job35_CrashWithoutHealthCallsTowToRepairShop()
+    public void CrashWithoutHealthCallsTowToRepairShop()
     {
         City();
         Taxi.carHealth = 10f;
@@ -381,7 +381,7 @@ public class CityTests
     }
 
     [Fact]
-    public void Job36_PetrolPumpFillsFiveUnitsForCash()
+    public void PetrolPumpFillsFiveUnitsForCash()
     {
         City();
         ReverseTo("PetrolPumpButton");
@@ -449,7 +449,7 @@ public class CityTests
     }
 
     [Fact]
-    public void Job37_AutoRepairByCashCardAndInsurance()
+    public void AutoRepairByCashCardAndInsurance()
     {
         City(() => UserDetail("INSURANCE_DETAILS", "END_DATE", DateTime.Now.AddDays(3).ToString("yyyy-MM-dd")));
         GoToRepairShop();
@@ -489,7 +489,7 @@ public class CityTests
     }
 
     [Fact]
-    public void Job38_PauseSettingsCameraLoggerAndHome()
+    public void PauseSettingsCameraLoggerAndHome()
     {
         City();
         float z = Z;
@@ -520,7 +520,7 @@ public class CityTests
     }
 
     [Fact]
-    public void Job39_GaragePaymentOptionByBalanceAndStore()
+    public void GaragePaymentOptionByBalanceAndStore()
     {
         City();
         GoToRepairShop();
@@ -541,7 +541,7 @@ public class CityTests
     }
 
     [Fact]
-    public void Job40_AchievementBonusCollected()
+    public void AchievementBonusCollected()
     {
         City();
         GameServiceManager.instance.AchivementBonus = 250;

@@ -19,7 +19,7 @@ using Xunit;
 public class ShopAndServicesTests
 {
     [Fact]
-    public void Job14_ShowroomBuyCarTakesThePriceAndRaisesIt()
+    public void ShowroomBuyCarTakesThePriceAndRaisesIt()
     {
         Play.SignedIn();
         int before = Play.Balance;
@@ -58,7 +58,7 @@ public class ShopAndServicesTests
     }
 
     [Fact]
-    public void Job15_StatUpgradeTakesThePriceAndMovesTheLimits()
+    public void StatUpgradeTakesThePriceAndMovesTheLimits()
     {
         Play.SignedIn();
         int before = Play.Balance;
@@ -103,7 +103,7 @@ public class ShopAndServicesTests
     }
 
     [Fact]
-    public void Job16_WheelsPricedPerModelBoughtAndPreviewed()
+    public void WheelsPricedPerModelBoughtAndPreviewed()
     {
         Play.SignedIn();
         int before = Play.Balance;
@@ -122,7 +122,7 @@ public class ShopAndServicesTests
     }
 
     [Fact]
-    public void Job17_ColoursBoughtAndPreviewed()
+    public void ColoursBoughtAndPreviewed()
     {
         Play.SignedIn();
         int before = Play.Balance;
@@ -140,7 +140,7 @@ public class ShopAndServicesTests
     }
 
     [Fact]
-    public void Job18_DecalsBoughtAndPreviewed()
+    public void DecalsBoughtAndPreviewed()
     {
         Play.SignedIn();
         int before = Play.Balance;
@@ -180,7 +180,7 @@ public class ShopAndServicesTests
     }
 
     [Fact]
-    public void Job19_UpgradeShowcaseBrowsesCarsAndSwitchesTabs()
+    public void UpgradeShowcaseBrowsesCarsAndSwitchesTabs()
     {
         Play.SignedIn();
         Play.Do("click UpgradeButton");
@@ -213,7 +213,7 @@ public class ShopAndServicesTests
     }
 
     [Fact]
-    public void Job20_StoreBuysThroughBillingAndGrantsTheGoods()
+    public void StoreBuysThroughBillingAndGrantsTheGoods()
     {
         Play.SignedIn();
         int before = Play.Balance;
@@ -294,7 +294,7 @@ public class ShopAndServicesTests
     }
 
     [Fact]
-    public void Job21_SettingsSaveSoundMusicAndControl()
+    public void SettingsSaveSoundMusicAndControl()
     {
         Play.Start();
         Play.Do("click SettingsButton", "wait 0.3", "click SoundOnOffButton", "click MusicOnOffButton", "click AccelerometerToggle");
@@ -334,7 +334,7 @@ public class ShopAndServicesTests
     }
 
     [Fact]
-    public void Job22_GooglePlaySignsInThenOpensScreensAndTakesScores()
+    public void GooglePlaySignsInThenOpensScreensAndTakesScores()
     {
         Play.Start();
         Play.Do("wait 4", "click AchievementsButton", "click LeaderboardButton");
@@ -364,7 +364,7 @@ public class ShopAndServicesTests
     }
 
     [Fact]
-    public void Job23_FetchingMyNameSchedulesTheDailyReminder()
+    public void FetchingMyNameSchedulesTheDailyReminder()
     {
         Play.Start();
         AN_NotificationManager.StandInScheduled.Clear();
@@ -376,7 +376,7 @@ public class ShopAndServicesTests
     }
 
     [Fact]
-    public void Job24_FriendsPhotosDownloadFromTheirPictureAndAreKept()
+    public void FriendsPhotosDownloadFromTheirPictureAndAreKept()
     {
         int before = Pictures("2002");
         Play.SignedIn();
@@ -389,7 +389,7 @@ public class ShopAndServicesTests
     }
 
     [Fact]
-    public void Job25_AdShownAtStartAndAFinishedAdClosesThePanel()
+    public void AdShownAtStartAndAFinishedAdClosesThePanel()
     {
         Play.SignedIn();
         Assert.Equal(new[] { "defaultZone" }, Advertisement.StandInShown);
@@ -402,7 +402,7 @@ public class ShopAndServicesTests
     }
 
     [Fact]
-    public void Job26_NotEnoughMoneyPanelOpensOverTheShowroomAndCloses()
+    public void NotEnoughMoneyPanelOpensOverTheShowroomAndCloses()
     {
         Play.SignedIn();
         UserDetails.instance.Balance = 999;
@@ -417,7 +417,7 @@ public class ShopAndServicesTests
     }
 
     [Fact]
-    public void Job27_PostMyEarningsToFacebook()
+    public void PostMyEarningsToFacebook()
     {
         Play.SignedIn();
         Play.Do("click ShowroomButton", "click BuyCarButton", "click PlayButton", "wait 0.1", "click PauseButton", "click ShareEarningsButton");
@@ -435,7 +435,7 @@ public class ShopAndServicesTests
     }
 
     [Fact]
-    public void Job28_InviteQuotaCountsUntilFullAndGrowsWhenBought()
+    public void InviteQuotaCountsUntilFullAndGrowsWhenBought()
     {
         Play.SignedIn();
         FBFriendInviteLimit quota = new FBFriendInviteLimit(2, 1);

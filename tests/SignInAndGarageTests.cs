@@ -37,7 +37,7 @@ public class SignInAndGarageTests
     }
 
     [Fact]
-    public void Job01_FacebookSignInLoadsTheReturningPlayer()
+    public void FacebookSignInLoadsTheReturningPlayer()
     {
         SignedIn();
         Assert.Contains(GSServer.Requests, r => r.Kind == "FacebookConnect");
@@ -69,7 +69,7 @@ public class SignInAndGarageTests
     }
 
     [Fact]
-    public void Job02_EmailSignUp()
+    public void EmailSignUp()
     {
         OpenSignIn();
         Play.Do("type EmailInput bob@example.com", "type PasswordInput pw", "type DisplayNameInput Bob", "click SignUpButton");
@@ -92,7 +92,7 @@ public class SignInAndGarageTests
     }
 
     [Fact]
-    public void Job03_EmailSignIn()
+    public void EmailSignIn()
     {
         OpenSignIn();
         Play.Do("type EmailInput ann@example.com", "type PasswordInput secret", "click SignInButton");
@@ -139,7 +139,7 @@ public class SignInAndGarageTests
     }
 
     [Fact]
-    public void Job04_SavedSignIn()
+    public void SavedSignIn()
     {
         SignedIn();
         PlayerPrefs.SetString("emailid", "ann@example.com");
@@ -160,14 +160,14 @@ public class SignInAndGarageTests
     }
 
     [Fact]
-    public void Job05_DemoSignInAtStart()
+    public void DemoSignInAtStart()
     {
         Play.Start();
         Assert.Contains(GSServer.Requests, r => r.Kind == "Authentication" && (string)r.Attributes["userName"] == "demo_player");
     }
 
     [Fact]
-    public void Job06_MainMenu()
+    public void MainMenu()
     {
         SignedIn();
         Assert.Equal("V" + Application.version, Play.Text("VersionText"));
@@ -192,7 +192,7 @@ public class SignInAndGarageTests
     }
 
     [Fact]
-    public void Job07_StoryLineAndInvitationGarage()
+    public void StoryLineAndInvitationGarage()
     {
         Play.Start();
         Details("\"BALANCE\":5000");
@@ -234,7 +234,7 @@ public class SignInAndGarageTests
     }
 
     [Fact]
-    public void Job08_MyGarageShowsEachCarWithItsButtons()
+    public void MyGarageShowsEachCarWithItsButtons()
     {
         SignedIn();
         Play.Do("click MyGarageButton");
@@ -263,7 +263,7 @@ public class SignInAndGarageTests
     }
 
     [Fact]
-    public void Job09_TakeKeys()
+    public void TakeKeys()
     {
         SignedIn();
         Play.Do("click MyGarageButton", "click MyGarageNextButton", "click MyGarageNextButton", "click MyGarageTakeKeysButton");
@@ -293,7 +293,7 @@ public class SignInAndGarageTests
     }
 
     [Fact]
-    public void Job10_RentACarToAFriend()
+    public void RentACarToAFriend()
     {
         SignedIn("3003");
         int before = GSServer.Requests.Count;
@@ -319,7 +319,7 @@ public class SignInAndGarageTests
     }
 
     [Fact]
-    public void Job11_RentDueAndCollected()
+    public void RentDueAndCollected()
     {
         SignedIn();
         Assert.Contains("10012", ((string)Play.Sent("CAR_RENT_AVAILABLITY")["CAR_ID"]).Split(','));
@@ -334,7 +334,7 @@ public class SignInAndGarageTests
     }
 
     [Fact]
-    public void Job12_DailyRentPaidOnceOnANewDay()
+    public void DailyRentPaidOnceOnANewDay()
     {
         // Empty prefs: the last played day defaults to the day before today.
         SignedIn();
@@ -374,7 +374,7 @@ public class SignInAndGarageTests
     }
 
     [Fact]
-    public void Job13_ReturnARentedCar()
+    public void ReturnARentedCar()
     {
         SignedIn();
         Play.Do("click MyGarageButton", "click MyGarageNextButton", "click MyGarageNextButton", "click MyGarageTakeKeysButton",
